@@ -16,7 +16,6 @@ namespace EvdaLio
         [HandleProcessCorruptedStateExceptions]
         static void Main()
         {
-            Application.SetHighDpiMode(HighDpiMode.SystemAware);
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             Process[] ProcesosObtenidos = Process.GetProcesses();

@@ -1097,7 +1097,7 @@ namespace EvdaLio
         {
             lblMainDataActual.Text = DateTime.Today.ToString("D", new CultureInfo(idioma));
 
-            if (await dbReg.GetRegistres(Convert.ToInt32(usu.Codi), DateTime.Now.ToString("yyyy-dd-MM HH:mm:ss"), 10000, usu.GrupId) != null)
+            if (await dbReg.GetRegistres(Convert.ToInt32(usu.Codi), DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), 10000, usu.GrupId) != null)
             {
                 lblMainStatus.Text = "Online";
 

@@ -23,7 +23,7 @@ namespace EvdaLio.DbSet
         /// <param name="email"></param>
         /// <param name="token"></param>
         /// <returns></returns>
-        public async  Task<Usuari> GetUsuariByEmail(string email,string token=null)
+        public async  Task<Usuari> GetUsuariByEmail(string email = null,string token=null)
         {
             try
             {

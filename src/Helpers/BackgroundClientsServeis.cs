@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Threading.Tasks;
-using static frmAlert;
+using static EvdaLio.frmAlert;
 
 namespace EvdaLio.Helpers
 {

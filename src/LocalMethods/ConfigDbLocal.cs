@@ -1,4 +1,5 @@
 using EvdaLio.Models;
+using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SQLite;

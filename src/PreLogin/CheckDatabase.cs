@@ -290,10 +290,7 @@ namespace EvdaLio.PreLogin
                     data["Data"] = DateTime.Parse("01/01/2000 10:00:00");
                     data["ContactePerDefecte"] = ContacteDefecte;
                     data["ProjectePerDefecte"] = ProjecteDefecte;
-                    // The keys of this dictionary are the column names used in the insert, and
-                    // CheckTaules never creates a Created_by column in cfgTokens.
-                    data["Created_by"] = Created_by;
-                    long id = sh.Insert("cfgTokens", data);
+                    long id = sh.Insert("cfgTokens", data).Result;
 
                     conn.Close();
                 }
