@@ -123,7 +123,7 @@ namespace iText.Layout.Element
 
         public Text(string text)
         {
-            Contingut = text;
+            Contingut = text ?? "";
         }
     }
 
@@ -133,7 +133,7 @@ namespace iText.Layout.Element
 
         public Paragraph(string text)
         {
-            contingut = text;
+            contingut = text ?? "";
         }
 
         public Paragraph(Text text) : this(text.Contingut)

@@ -1,0 +1,62 @@
+using System;
+using System.IO;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using EvdaLio.DbSet;
+using EvdaLio.LocalMethods;
+using EvdaLio.Models;
+using EvdaLio.PreLogin;
+using EvdaLio.Properties;
+using Xunit;
+
+// The settings, the local database and the open forms are shared, so the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace EvdaLio.Tests
+{
+    /// <summary>
+    /// Points the program at a new local database and at the API stand-in (EVDALIO_API, by default
+    /// 127.0.0.1:5080), and signs a new user in the way the login form does.
+    /// </summary>
+    internal static class Entorn
+    {
+        public static readonly string Api = Environment.GetEnvironmentVariable("EVDALIO_API") ?? "http://127.0.0.1:5080";
+
+        public static string BaseDadesNova()
+        {
+            string fitxer = Path.Combine(Path.GetTempPath(), "evdalio-" + Guid.NewGuid().ToString("N") + ".db");
+            Settings.Default["SQLite_Conn"] = "Data Source=" + fitxer + ";Version=3;";
+            Settings.Default["URL"] = Api;
+            Assert.True(new CheckDatabase().CheckTaules());
+            return fitxer;
+        }
+
+        public static async Task<Usuari> UsuariConnectat()
+        {
+            BaseDadesNova();
+            string email = "u" + Guid.NewGuid().ToString("N").Substring(0, 10) + "@example.com";
+            await new AuthDbSet().SetRegistre(new Registrar { Nom = "Prova", Email = email, Password = "secret123", IdiomaId = "1" });
+            Login login = await new AuthDbSet().GetLogin(new Login { Email = email, Password = "secret123", Origen = "APP" });
+            Usuari usuari = await new UsuariDbSet().GetUsuariByEmail(email, login.Token);
+            new CheckDatabase().CrearToken(login.Token, login.TokenWeb, (int)usuari.Codi, email, (int)usuari.Codi, usuari.GrupId, usuari.NomIdioma, usuari.Nom);
+            int grupId = await new GrupsDbSet().CrearGrup(new Grups { Nom = "Prova", Descripcio = "Prova", TipusGrup = 1, Actiu = true, UsuariId = (int)usuari.Codi });
+            await new UsuariDbSet().ActualitzarGrup(new Grups { Codi = grupId, UsuariId = (int)usuari.Codi });
+            new RegistresDbLocal().UpdateGrupUsuari((int)usuari.Codi, grupId);
+            return new CheckDatabase().GetUsuariLocal();
+        }
+
+        /// <summary>
+        /// Lets the forms' message loop run until the condition holds or the time is up.
+        /// </summary>
+        public static bool Esperar(Func<bool> condicio, int millisegons = 10000)
+        {
+            DateTime fi = DateTime.Now.AddMilliseconds(millisegons);
+            while (!condicio() && DateTime.Now < fi)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+            return condicio();
+        }
+    }
+}
