@@ -1,5 +1,9 @@
 using System;
+using System.Collections.Concurrent;
 using System.IO;
+using System.Linq;
+using System.Runtime.ExceptionServices;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using EvdaLio.DbSet;
@@ -43,6 +47,57 @@ namespace EvdaLio.Tests
             await new UsuariDbSet().ActualitzarGrup(new Grups { Codi = grupId, UsuariId = (int)usuari.Codi });
             new RegistresDbLocal().UpdateGrupUsuari((int)usuari.Codi, grupId);
             return new CheckDatabase().GetUsuariLocal();
+        }
+
+        private static readonly BlockingCollection<Action> feinesFinestres = new BlockingCollection<Action>();
+        private static readonly Thread filFinestres = IniciarFilFinestres();
+
+        private static Thread IniciarFilFinestres()
+        {
+            Thread fil = new Thread(() =>
+            {
+                SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+                foreach (Action feina in feinesFinestres.GetConsumingEnumerable())
+                {
+                    feina();
+                }
+            }) { IsBackground = true };
+            fil.SetApartmentState(ApartmentState.STA);
+            fil.Start();
+            return fil;
+        }
+
+        /// <summary>
+        /// Runs a test on the one thread that owns every window, as the program's message loop does,
+        /// and closes the windows it left open.
+        /// </summary>
+        public static void AlFilDeFinestres(Func<Task> prova)
+        {
+            ExceptionDispatchInfo error = null;
+            using ManualResetEventSlim fet = new ManualResetEventSlim();
+            feinesFinestres.Add(() =>
+            {
+                try
+                {
+                    Task tasca = prova();
+                    Esperar(() => tasca.IsCompleted, 60000);
+                    tasca.GetAwaiter().GetResult();
+                }
+                catch (Exception e)
+                {
+                    error = ExceptionDispatchInfo.Capture(e);
+                }
+                finally
+                {
+                    foreach (Form form in new System.Collections.Generic.List<Form>(Application.OpenForms.Cast<Form>()))
+                    {
+                        form.Dispose();
+                    }
+                    fet.Set();
+                }
+            });
+            fet.Wait();
+            error?.Throw();
         }
 
         /// <summary>
