@@ -1,0 +1,94 @@
+using System;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using EvdaLio.LocalMethods;
+using EvdaLio.Models;
+using EvdaLio.PreLogin;
+using Xunit;
+using static EvdaLio.Tests.FormularisTests;
+
+namespace EvdaLio.Tests
+{
+    /// <summary>
+    /// The jobs as a user runs them: through the windows' own handlers, against the stand-in.
+    /// </summary>
+    public class FeinesTests
+    {
+        private static string Alertes() => string.Join("|", Application.OpenForms.OfType<frmAlert>().SelectMany(a => a.Controls.OfType<Label>()).Select(l => l.Text));
+
+        private static string EmailNou() => "f" + Guid.NewGuid().ToString("N").Substring(0, 10) + "@example.com";
+
+        [Fact]
+        public void RegistreILogin_DesDeLaFinestraDInici() => Entorn.AlFilDeFinestres(async () =>
+        {
+            Entorn.BaseDadesNova();
+            frmIniciSessio inici = new frmIniciSessio();
+            inici.Show();
+            string email = EmailNou();
+
+            // Each check of the register panel raises its own alert and sends nothing.
+            Control<TextBox>(inici, "txtRegistrarNom").Text = "";
+            Control<TextBox>(inici, "txtRegistrarEmail").Text = "no-es-un-email";
+            Control<TextBox>(inici, "txtRegistrarPasswd").Text = "curta";
+            Clicar(inici, "btnRegistrarCompte_Click");
+            Assert.True(Entorn.Esperar(() => Alertes().Contains("Format del email incorrecte!") && Alertes().Contains("La contrasenya ha de tenir més de 6 caràcters") && Alertes().Contains("Ha d'omplir el nom")));
+
+            Control<TextBox>(inici, "txtRegistrarNom").Text = "Marta";
+            Control<TextBox>(inici, "txtRegistrarEmail").Text = email;
+            Control<TextBox>(inici, "txtRegistrarPasswd").Text = "secret123";
+            Clicar(inici, "btnRegistrarCompte_Click");
+            Assert.True(Entorn.Esperar(() => Alertes().Contains("Registrat correctament!")));
+
+            Control<TextBox>(inici, "txtLoginEmail").Text = email;
+            Control<TextBox>(inici, "txtLoginPasswd").Text = "dolenta";
+            Clicar(inici, "btnLogin_Click");
+            Assert.True(Entorn.Esperar(() => Alertes().Contains("L'email o la contrasenya són incorrectes")));
+            Assert.Equal("", new CheckDatabase().CheckToken());
+
+            Clicar(inici, "lblLoginRecuperar_Click");
+            Assert.True(Entorn.Esperar(() => Alertes().Contains("Comprova el correu electrònic!")));
+
+            // With no group yet, the login creates a personal one and opens the main window.
+            Control<TextBox>(inici, "txtLoginPasswd").Text = "secret123";
+            Clicar(inici, "btnLogin_Click");
+            frmEvdaLio principal = Obert<frmEvdaLio>();
+            Usuari usuari = new CheckDatabase().GetUsuariLocal();
+            Assert.Equal(email, usuari.Email);
+            Assert.NotEqual(0, usuari.GrupId);
+            Assert.True(new PreLoginApp().ComprovarUsuari());
+        });
+
+        [Fact]
+        public void Cronometre_IniciaIAturaLaTascaIDibuixaLaLlista() => Entorn.AlFilDeFinestres(async () =>
+        {
+            frmEvdaLio principal = await FinestraPrincipal();
+            Control<TextBox>(principal, "txtMainDescripcio").Text = "Trucada";
+
+            await principal.ClicarCron();
+            Registres activa = await new Cron().ComprovarTascaActiva();
+            Assert.Equal("Trucada", activa.Descripcio);
+            Assert.True(Entorn.Esperar(() => Control<Label>(principal, "lblMainTempsTotal").Text != "00:00:00", 3000));
+
+            await principal.ClicarCron();
+            Assert.Null(await new Cron().ComprovarTascaActiva());
+            await principal.RefrescarMain();
+            Assert.Contains(principal.Controls.Find("lblMainInfo", true).Cast<Label>(), l => l.Text.StartsWith("Filtre: Últims 4"));
+
+            // With a client required and none shown, the timer does not start.
+            await new ConfigDbLocal().InsertOrUpdateConfig("ClientObligatori", "1");
+            await principal.ClicarCron();
+            Assert.Null(await new Cron().ComprovarTascaActiva());
+            Assert.Contains("El client és obligatori!", Alertes());
+        });
+
+        [Fact]
+        public void Safata_TancarAmagaLaFinestra() => Entorn.AlFilDeFinestres(async () =>
+        {
+            frmEvdaLio principal = await FinestraPrincipal();
+            Clicar(principal, "btnMainTancar_Click");
+            Assert.False(principal.Visible);
+            Assert.False(principal.IsDisposed);
+        });
+    }
+}
