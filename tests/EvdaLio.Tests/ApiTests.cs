@@ -84,6 +84,17 @@ namespace EvdaLio.Tests
         }
 
         [Fact]
+        public async Task CrearLog_ArribaAlServidor()
+        {
+            Usuari usuari = await Entorn.UsuariConnectat();
+            new HomeDbSet().CrearLog("Inserir", "prjRegistres", 12, "Informe", "Error de prova " + usuari.Codi);
+
+            APICalls api = new APICalls();
+            string token = new CheckDatabase().CheckToken();
+            Assert.True(Entorn.Esperar(() => api.GetAuth("/api/v1/home/GetLogs", null, token).Result.Contains("Error de prova " + usuari.Codi)));
+        }
+
+        [Fact]
         public async Task TraduccionsIIdiomes()
         {
             await Entorn.UsuariConnectat();

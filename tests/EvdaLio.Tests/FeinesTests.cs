@@ -83,6 +83,18 @@ namespace EvdaLio.Tests
         });
 
         [Fact]
+        public void Configuracio_CanviaLAgrupacio() => Entorn.AlFilDeFinestres(async () =>
+        {
+            frmEvdaLio principal = await FinestraPrincipal();
+            Clicar(principal, "btnConfig_Click");
+            frmConfig config = Obert<frmConfig>();
+
+            Clicar(config, "rb3ConfigGrup_Click");
+            Assert.True(Entorn.Esperar(() => new ConfigDbLocal().GetConfigOpcio("Agrupacio").Valor == "2"));
+            Assert.Equal(2, principal.AgrupacioId);
+        });
+
+        [Fact]
         public void Safata_TancarAmagaLaFinestra() => Entorn.AlFilDeFinestres(async () =>
         {
             frmEvdaLio principal = await FinestraPrincipal();
