@@ -57,43 +57,45 @@ namespace EvdaLio.Helpers
 
                 foreach (Contacte c in contactes)
                 {
-                    if (sh.Select("SELECT Codi FROM mesContactes WHERE ClientId = @id AND EmpresaId = @grup", new Dictionary<string, object> { ["@id"] = c.idClient, ["@grup"] = usu.GrupId }).Rows.Count == 0)
+                    await InserirSiFalta(sh, "mesContactes", "ClientId", c.idClient, usu.GrupId, new Dictionary<string, object>
                     {
-                        await sh.Insert("mesContactes", new Dictionary<string, object>
-                        {
-                            ["EmpresaId"] = usu.GrupId, ["ClientId"] = c.idClient, ["Nom"] = c.Nom, ["Alias"] = c.Alias,
-                            ["Direccio"] = c.Direccio, ["NIF"] = c.NIF, ["Email"] = c.Email, ["OrigenDades"] = c.OrigenDades ?? "0"
-                        });
-                    }
+                        ["Nom"] = c.Nom, ["Alias"] = c.Alias, ["Direccio"] = c.Direccio, ["NIF"] = c.NIF, ["Email"] = c.Email, ["OrigenDades"] = c.OrigenDades ?? "0"
+                    });
                 }
                 foreach (Projecte p in projectes)
                 {
-                    if (sh.Select("SELECT Codi FROM prjProjectes WHERE ProjecteId = @id AND EmpresaId = @grup", new Dictionary<string, object> { ["@id"] = p.idProjecte, ["@grup"] = usu.GrupId }).Rows.Count == 0)
+                    await InserirSiFalta(sh, "prjProjectes", "ProjecteId", p.idProjecte, usu.GrupId, new Dictionary<string, object>
                     {
-                        await sh.Insert("prjProjectes", new Dictionary<string, object>
-                        {
-                            ["EmpresaId"] = usu.GrupId, ["ProjecteId"] = p.idProjecte, ["ContacteId"] = p.idClient, ["Nom"] = p.Descripcio,
-                            ["NomClient"] = p.NomClient, ["idEstatProjecte"] = p.idEstatProjecte, ["Tipus"] = p.Tipus,
-                            ["UsuariResponsable"] = p.UsuariResponsable, ["OrigenDades"] = p.OrigenDades ?? "0"
-                        });
-                    }
+                        ["ContacteId"] = p.idClient, ["Nom"] = p.Descripcio, ["NomClient"] = p.NomClient, ["idEstatProjecte"] = p.idEstatProjecte,
+                        ["Tipus"] = p.Tipus, ["UsuariResponsable"] = p.UsuariResponsable, ["OrigenDades"] = p.OrigenDades ?? "0"
+                    });
                 }
                 foreach (RegDescripcions d in descripcions)
                 {
-                    if (sh.Select("SELECT Codi FROM prjDescripcions WHERE DescripcioId = @id AND EmpresaId = @grup", new Dictionary<string, object> { ["@id"] = d.DescripcioId, ["@grup"] = usu.GrupId }).Rows.Count == 0)
+                    await InserirSiFalta(sh, "prjDescripcions", "DescripcioId", d.DescripcioId, usu.GrupId, new Dictionary<string, object>
                     {
-                        await sh.Insert("prjDescripcions", new Dictionary<string, object>
-                        {
-                            ["EmpresaId"] = usu.GrupId, ["DescripcioId"] = d.DescripcioId, ["Descripcio"] = d.Descripcio,
-                            ["OrigenDades"] = d.OrigenDades ?? "0", ["Actiu"] = d.Actiu
-                        });
-                    }
+                        ["Descripcio"] = d.Descripcio, ["OrigenDades"] = d.OrigenDades ?? "0", ["Actiu"] = d.Actiu
+                    });
                 }
                 configDbLocal.LoadConfig(config);
             }
             catch (Exception ex)
             {
                 await dbLog.Log("Error al carregar les taules! " + ex.Message, "", "", "");
+            }
+        }
+
+        /// <summary>
+        /// Inserts the server's row unless the group already has one with the same id.
+        /// </summary>
+        private static async Task InserirSiFalta(SQLiteHelper sh, string taula, string columnaId, string id, long grupId, Dictionary<string, object> dades)
+        {
+            Dictionary<string, object> clau = new Dictionary<string, object> { ["@id"] = id, ["@grup"] = grupId };
+            if (sh.Select("SELECT Codi FROM " + taula + " WHERE " + columnaId + " = @id AND EmpresaId = @grup", clau).Rows.Count == 0)
+            {
+                dades["EmpresaId"] = grupId;
+                dades[columnaId] = id;
+                await sh.Insert(taula, dades);
             }
         }
     }

@@ -14,8 +14,16 @@ namespace EvdaLio.Tests
 {
     public class SincronitzacioTests
     {
-        private readonly RegistresDbLocal local = new RegistresDbLocal();
-        private readonly BackgroundSync sync = new BackgroundSync();
+        private readonly RegistresDbLocal local;
+        private readonly BackgroundSync sync;
+
+        public SincronitzacioTests()
+        {
+            // Cron reads the local user once, when first used: the database must exist by then.
+            Entorn.BaseDadesNova();
+            local = new RegistresDbLocal();
+            sync = new BackgroundSync();
+        }
 
         private static async Task<List<Registres>> AlServidor(Usuari usuari) =>
             await new RegistresDbSet().GetRegistres((int)usuari.Codi, "2000-01-01 10:00:00", 10000, usuari.GrupId);
