@@ -95,6 +95,21 @@ namespace EvdaLio.Tests
         });
 
         [Fact]
+        public void Detall_EditaLaDescripcio() => Entorn.AlFilDeFinestres(async () =>
+        {
+            frmEvdaLio principal = await FinestraPrincipal();
+            Usuari usuari = new CheckDatabase().GetUsuariLocal();
+            Registres registre = (await new RegistresDbLocal().GetRegistres((int)usuari.Codi, 182, usuari.GrupId)).Single();
+            typeof(frmEvdaLio).GetMethod("ObrirDetall", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(principal, new object[] { registre });
+            frmDetall detall = Obert<frmDetall>();
+            Assert.True(Entorn.Esperar(() => Control<Panel>(detall, "pnlDetallPrincipal").Visible));
+
+            Control<TextBox>(detall, "txtDetallDescripcio").Text = "Ahir revisat";
+
+            Assert.True(Entorn.Esperar(() => new RegistresDbLocal().GetRegistreById((int)registre.Codi).Descripcio == "Ahir revisat"));
+        });
+
+        [Fact]
         public void Safata_TancarAmagaLaFinestra() => Entorn.AlFilDeFinestres(async () =>
         {
             frmEvdaLio principal = await FinestraPrincipal();
