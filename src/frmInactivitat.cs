@@ -202,12 +202,13 @@ namespace EvdaLio
 
         /// <summary>
         /// The stored codes are 1 for keep, 2 for both discard buttons, 4 for a new task and 5 for
-        /// a new task with discard. The total is recomputed here and also stops the stopwatch when
-        /// the button had not already done so.
+        /// a new task with discard. The total is the idle span plus the time the notice stayed
+        /// open, whether or not the task is still running.
         /// </summary>
         private async void GuardarInactivitat(int tipus)
         {
-            var tempsTotalInactivitat = await ComprovarTempsInactivitat();
+            // The button has already stopped the stopwatch, and may have stopped the task too.
+            var tempsTotalInactivitat = _tempsInactivitat.Add(TimeSpan.FromMilliseconds(tempsEscollirOpcio.ElapsedMilliseconds));
             var timeMenysTempsInactivitat = DateTime.Now.Subtract(tempsTotalInactivitat);
 
             // The duration is stored in minutes, alongside its start and end times.

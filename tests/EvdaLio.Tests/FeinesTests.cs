@@ -110,6 +110,34 @@ namespace EvdaLio.Tests
         });
 
         [Fact]
+        public void Inactivitat_DescartarElTempsAturaLaTasca() => Entorn.AlFilDeFinestres(async () =>
+        {
+            frmEvdaLio principal = await FinestraPrincipal();
+            await principal.ClicarCron(DateTime.Now.AddMinutes(-40));
+            Registres activa = await new Cron().ComprovarTascaActiva();
+            await new ConfigDbLocal().UpdateDataInactivitat((int)new CheckDatabase().GetUsuariLocal().Codi, DateTime.Now.AddMinutes(-25));
+
+            frmInactivitat inactivitat = new frmInactivitat(principal, TimeSpan.FromMinutes(25), "10:00", (int)activa.Codi, new Helpers.BackgroundSync());
+            inactivitat.Show();
+            Clicar(inactivitat, "btnInactDescartar_Click");
+
+            Assert.True(Entorn.Esperar(() => inactivitat.IsDisposed));
+            Assert.Null(await new Cron().ComprovarTascaActiva());
+            System.Data.DataTable inactius = Consulta("SELECT Tipus, TempsTotal, RegistreId FROM prjInactivitat");
+            Assert.Equal(2L, inactius.Rows[0]["Tipus"]);
+            Assert.Equal(activa.Codi, inactius.Rows[0]["RegistreId"]);
+            Assert.InRange(Convert.ToInt64(inactius.Rows[0]["TempsTotal"]), 24, 26);
+        });
+
+        private static System.Data.DataTable Consulta(string sql)
+        {
+            using System.Data.SQLite.SQLiteConnection conn = new System.Data.SQLite.SQLiteConnection(Properties.Settings.Default.SQLite_Conn);
+            using System.Data.SQLite.SQLiteCommand cmd = new System.Data.SQLite.SQLiteCommand { Connection = conn };
+            conn.Open();
+            return new System.Data.SQLite.SQLiteHelper(cmd).Select(sql);
+        }
+
+        [Fact]
         public void Safata_TancarAmagaLaFinestra() => Entorn.AlFilDeFinestres(async () =>
         {
             frmEvdaLio principal = await FinestraPrincipal();
