@@ -97,6 +97,7 @@ api.MapGet("/grups/GetGrups", (HttpRequest req, long UsuariId) => AmbToken(req, 
 api.MapPost("/grups/CrearGrup", (HttpRequest req, Grup g) => AmbToken(req, compte =>
 {
     g.Codi = (int)db.NouCodi();
+    g.Actiu = true;
     g.Membres = new List<long> { g.UsuariId != 0 ? g.UsuariId : compte.Codi };
     db.Grups.Add(g);
     return Results.Json(g.Codi);

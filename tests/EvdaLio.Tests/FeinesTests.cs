@@ -138,6 +138,39 @@ namespace EvdaLio.Tests
         }
 
         [Fact]
+        public void Grups_CreaUnGrupPersonalIElTriaPerTreballar() => Entorn.AlFilDeFinestres(async () =>
+        {
+            Usuari usuari = await Entorn.UsuariConnectat();
+            frmGrupsTreball grups = new frmGrupsTreball("ca-ES");
+            grups.Show();
+            Panel seleccio = Control<Panel>(grups, "panelSeleccioGrup");
+            Assert.True(Entorn.Esperar(() => seleccio.Controls.OfType<Button>().Any(b => b.Text.StartsWith("+ "))));
+            seleccio.Controls.OfType<Button>().Single(b => b.Text.StartsWith("+ ")).PerformClick();
+            Control<TextBox>(grups, "txtGrupsNomGrup").Text = "Projectes propis";
+
+            // The main window opens as a dialog: note it and close it so the test goes on.
+            bool principalOberta = false;
+            Timer rellotge = new Timer { Interval = 200 };
+            rellotge.Tick += (s, e) =>
+            {
+                frmEvdaLio principal = Application.OpenForms.OfType<frmEvdaLio>().FirstOrDefault(f => f.Visible);
+                if (principal != null)
+                {
+                    principalOberta = true;
+                    rellotge.Stop();
+                    principal.DialogResult = DialogResult.Cancel;
+                }
+            };
+            rellotge.Start();
+            Clicar(grups, "btnGrupsCrearPersonal_Click");
+
+            Assert.True(Entorn.Esperar(() => principalOberta, 20000));
+            Grups creat = (await new DbSet.GrupsDbSet().GetGrups(usuari.Codi)).Single(g => g.Nom == "Projectes propis");
+            Assert.Equal(creat.Codi, new CheckDatabase().GetUsuariLocal().GrupId);
+            Assert.Equal(creat.Codi, (await new DbSet.UsuariDbSet().GetUsuariByEmail(usuari.Email)).GrupId);
+        });
+
+        [Fact]
         public void Safata_TancarAmagaLaFinestra() => Entorn.AlFilDeFinestres(async () =>
         {
             frmEvdaLio principal = await FinestraPrincipal();
