@@ -171,6 +171,30 @@ namespace EvdaLio.Tests
         });
 
         [Fact]
+        public void AvisSenseTasca_RepreLaDarrera() => Entorn.AlFilDeFinestres(async () =>
+        {
+            frmEvdaLio principal = await FinestraPrincipal();
+            bool avisObert = false;
+            Timer rellotge = new Timer { Interval = 200 };
+            rellotge.Tick += (s, e) =>
+            {
+                frmAvisTreball avis = Application.OpenForms.OfType<frmAvisTreball>().FirstOrDefault(f => f.Visible);
+                if (avis != null && avis.Controls.OfType<Button>().First().Enabled)
+                {
+                    avisObert = true;
+                    rellotge.Stop();
+                    avis.Controls.OfType<Button>().First().PerformClick();
+                }
+            };
+            rellotge.Start();
+
+            typeof(frmEvdaLio).GetMethod("ComprovarTreballActiu", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(principal, new object[] { null, EventArgs.Empty });
+
+            Assert.True(Entorn.Esperar(() => avisObert, 20000));
+            Assert.True(Entorn.Esperar(() => new Cron().ComprovarTascaActiva().Result?.Descripcio == "Ahir", 10000));
+        });
+
+        [Fact]
         public void Safata_TancarAmagaLaFinestra() => Entorn.AlFilDeFinestres(async () =>
         {
             frmEvdaLio principal = await FinestraPrincipal();
