@@ -77,6 +77,7 @@ namespace EvdaLio.Tests
             using ManualResetEventSlim fet = new ManualResetEventSlim();
             feinesFinestres.Add(() =>
             {
+                System.Globalization.CultureInfo cultura = Thread.CurrentThread.CurrentCulture, culturaUi = Thread.CurrentThread.CurrentUICulture;
                 try
                 {
                     Task tasca = prova();
@@ -93,6 +94,8 @@ namespace EvdaLio.Tests
                     {
                         form.Dispose();
                     }
+                    Thread.CurrentThread.CurrentCulture = cultura;
+                    Thread.CurrentThread.CurrentUICulture = culturaUi;
                     fet.Set();
                 }
             });

@@ -92,6 +92,15 @@ namespace EvdaLio.Tests
             Clicar(config, "rb3ConfigGrup_Click");
             Assert.True(Entorn.Esperar(() => new ConfigDbLocal().GetConfigOpcio("Agrupacio").Valor == "2"));
             Assert.Equal(2, principal.AgrupacioId);
+
+            // A new language reopens the main window in it.
+            ComboBox idiomes = Control<ComboBox>(config, "cmbConfigIdioma");
+            Assert.True(Entorn.Esperar(() => idiomes.Items.Count == 3));
+            idiomes.SelectedIndex = 1;
+            Clicar(config, "cmbConfigIdioma_SelectionChangeCommitted");
+            Assert.Equal("es-ES", new CheckDatabase().GetUsuariLocal().NomIdioma);
+            Assert.True(Entorn.Esperar(() => Application.OpenForms.OfType<frmEvdaLio>().Any(f => f != principal && f.Visible && f.idioma == "es-ES")));
+            Assert.False(principal.Visible);
         });
 
         [Fact]
