@@ -114,8 +114,21 @@ namespace EvdaLio.Tests
             Assert.True(Entorn.Esperar(() => Control<Panel>(detall, "pnlDetallPrincipal").Visible));
 
             Control<TextBox>(detall, "txtDetallDescripcio").Text = "Ahir revisat";
-
             Assert.True(Entorn.Esperar(() => new RegistresDbLocal().GetRegistreById((int)registre.Codi).Descripcio == "Ahir revisat"));
+
+            // A new client made from the detail goes to the entry, the local list and the server.
+            Clicar(detall, "btnDetallAfegirClient_Click");
+            Assert.True(Control<Panel>(detall, "pnlDetallTercerCrear").Visible);
+            Control<TextBox>(detall, "txtDetallNomCrear").Text = "Fusteria Pla";
+            Clicar(detall, "btnDetallCrearConfirmar_Click");
+            Assert.True(Entorn.Esperar(() => Control<TextBox>(detall, "txtDetallClient").Text == "Fusteria Pla"));
+            Assert.True(Entorn.Esperar(() => new ContactesDbLocal().GetContactesDataTable("Fusteria").Rows.Count == 1));
+            Entorn.Esperar(() => false, 1000);
+            Assert.Contains(await new DbSet.ContactesDbSet().GetContactes(usuari.GrupId, ""), c => c.Nom == "Fusteria Pla");
+
+            Clicar(detall, "lblDetallEliminar_Click");
+            Assert.True(Entorn.Esperar(() => !new RegistresDbLocal().GetRegistreById((int)registre.Codi).Actiu));
+
         });
 
         [Fact]
