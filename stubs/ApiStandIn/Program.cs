@@ -4,6 +4,7 @@
 // descriptions, group options, languages, translations and logs. Data lives while it runs.
 //   dotnet run --project stubs/ApiStandIn -- --urls http://127.0.0.1:5080
 using System.Text.Json;
+using EvdaLio.Models;
 
 var builder = WebApplication.CreateBuilder(args);
 builder.Services.ConfigureHttpJsonOptions(o => o.SerializerOptions.PropertyNamingPolicy = null);
@@ -306,25 +307,4 @@ class Registre
         copia.CodiServidor = Codi;
         return copia;
     }
-}
-
-class Login
-{
-    public string Email { get; set; }
-    public string Password { get; set; }
-    public string Origen { get; set; }
-    public string Token { get; set; }
-    public string TokenWeb { get; set; }
-    public string Message { get; set; }
-}
-
-class Registrar
-{
-    public string Nom { get; set; }
-    public string Password { get; set; }
-    public string Email { get; set; }
-    public string GrupId { get; set; }
-    public string IdiomaId { get; set; }
-    public string RolId { get; set; }
-    public bool EnviarMail { get; set; }
 }
