@@ -1110,7 +1110,7 @@ namespace EvdaLio
             }
 
             dgvDetallFiltre.DataSource = dbDescrLocal.GetDescripcionsDataTable((int)usu.GrupId, "");
-            dgvDetallFiltre.Columns[1].Width = 0;
+            dgvDetallFiltre.Columns[1].Width = dgvDetallFiltre.Columns[1].MinimumWidth; // as narrow as a column may be; Mono refuses 0
 
             // Descriptions cannot be edited from the grid. A later click on a client or project
             // row shows the button again.

@@ -109,9 +109,7 @@ namespace EvdaLio.Tests
             frmEvdaLio principal = await FinestraPrincipal();
             Usuari usuari = new CheckDatabase().GetUsuariLocal();
             Registres registre = (await new RegistresDbLocal().GetRegistres((int)usuari.Codi, 182, usuari.GrupId)).Single();
-            typeof(frmEvdaLio).GetMethod("ObrirDetall", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(principal, new object[] { registre });
-            frmDetall detall = Obert<frmDetall>();
-            Assert.True(Entorn.Esperar(() => Control<Panel>(detall, "pnlDetallPrincipal").Visible));
+            frmDetall detall = ObrirDetall(principal, registre);
 
             Control<TextBox>(detall, "txtDetallDescripcio").Text = "Ahir revisat";
             Assert.True(Entorn.Esperar(() => new RegistresDbLocal().GetRegistreById((int)registre.Codi).Descripcio == "Ahir revisat"));
@@ -129,6 +127,57 @@ namespace EvdaLio.Tests
             Clicar(detall, "lblDetallEliminar_Click");
             Assert.True(Entorn.Esperar(() => !new RegistresDbLocal().GetRegistreById((int)registre.Codi).Actiu));
 
+        });
+
+        private static frmDetall ObrirDetall(frmEvdaLio principal, Registres registre)
+        {
+            typeof(frmEvdaLio).GetMethod("ObrirDetall", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(principal, new object[] { registre });
+            frmDetall detall = Obert<frmDetall>();
+            Assert.True(Entorn.Esperar(() => Control<Panel>(detall, "pnlDetallPrincipal").Visible));
+            return detall;
+        }
+
+        private static void Crear(frmDetall detall, string boto, string nom)
+        {
+            Clicar(detall, boto);
+            Control<TextBox>(detall, "txtDetallNomCrear").Text = nom;
+            Clicar(detall, "btnDetallCrearConfirmar_Click");
+        }
+
+        [Fact]
+        public void Detall_ProjectesDescripcionsLlistesIReactivar() => Entorn.AlFilDeFinestres(async () =>
+        {
+            frmEvdaLio principal = await FinestraPrincipal();
+            Usuari usuari = new CheckDatabase().GetUsuariLocal();
+            Registres registre = (await new RegistresDbLocal().GetRegistres((int)usuari.Codi, 182, usuari.GrupId)).Single();
+            frmDetall detall = ObrirDetall(principal, registre);
+
+            Crear(detall, "btnDetallAfegirClient_Click", "Fusteria Pla");
+            Assert.True(Entorn.Esperar(() => Control<TextBox>(detall, "txtDetallClient").Text == "Fusteria Pla"));
+            Crear(detall, "btnDetallAfegirProjecte_Click", "Taulells");
+            Assert.True(Entorn.Esperar(() => new RegistresDbLocal().GetRegistreById((int)registre.Codi).NomProjecte == "Taulells"));
+            Crear(detall, "btnDetallAfegirDescripcio_Click", "Reunió setmanal");
+            Assert.True(Entorn.Esperar(() => new RegistresDbLocal().GetRegistreById((int)registre.Codi).Descripcio == "Reunió setmanal", 8000));
+
+            // The fixed descriptions list opens and deletes its selected row.
+            Clicar(detall, "btnDetallCercarDescripcio_Click");
+            Assert.Equal("Reunió setmanal", Control<DataGridView>(detall, "dgvDetallFiltre").CurrentRow.Cells[0].Value);
+            Clicar(detall, "btnDetallEliminarRegistre_Click");
+            Assert.True(Entorn.Esperar(() => new DescripcionsDbLocal().GetDescripcionsDataTable((int)usuari.GrupId).Rows.Count == 0));
+            Clicar(detall, "btnDetallCancelarFiltre_Click");
+
+            // A client found in the search list is renamed there; the entry shows the new name.
+            Clicar(detall, "btnDetallCercarClient_Click");
+            Control<TextBox>(detall, "txtDetallFiltre").Text = "Fust";
+            Clicar(detall, "btnDetallEditarGraella_Click");
+            Control<TextBox>(detall, "txtDetallNomCrear").Text = "Fusteria Pla SL";
+            Clicar(detall, "btnDetallCrearConfirmar_Click");
+            Assert.True(Entorn.Esperar(() => new RegistresDbLocal().GetRegistreById((int)registre.Codi).NomContacte == "Fusteria Pla SL"));
+
+            Clicar(detall, "lblDetallEliminar_Click");
+            Assert.True(Entorn.Esperar(() => detall.IsDisposed && !new RegistresDbLocal().GetRegistreById((int)registre.Codi).Actiu));
+            Clicar(ObrirDetall(principal, new RegistresDbLocal().GetRegistreById((int)registre.Codi)), "lblDetallActivar_Click");
+            Assert.True(Entorn.Esperar(() => new RegistresDbLocal().GetRegistreById((int)registre.Codi).Actiu));
         });
 
         [Fact]
