@@ -672,7 +672,9 @@ namespace EvdaLio
                     this.cmbConfigIdioma.SelectedIndex = index_idioma;
 
 
-                    // Name editing is offered only when TipusGrup is 1.
+                    // Name editing is offered only when TipusGrup is 1. The group is read here,
+                    // as Load's own request may not have come back yet.
+                    infoGrup = await grupDbSet.GetGrup(usuari.GrupId);
                     if (infoGrup.TipusGrup != 1)
                     {
                         this.btnConfigEditarNomGrup.Visible = false;

@@ -104,6 +104,47 @@ namespace EvdaLio.Tests
         });
 
         [Fact]
+        public void Configuracio_ReanomenaElGrupIEnCanvia() => Entorn.AlFilDeFinestres(async () =>
+        {
+            frmEvdaLio principal = await FinestraPrincipal();
+            Usuari usuari = new CheckDatabase().GetUsuariLocal();
+            Clicar(principal, "btnConfig_Click");
+            frmConfig config = Obert<frmConfig>();
+
+            // A personal group can be renamed from the first opening of the settings.
+            Button editar = Control<Button>(config, "btnConfigEditarNomGrup");
+            Assert.True(Entorn.Esperar(() => Control<ComboBox>(config, "cmbConfigIdioma").Items.Count == 3));
+            Entorn.Esperar(() => false, 1000);
+            Assert.True(editar.Visible);
+            Clicar(config, "btnConfigEditarNomGrup_Click");
+            Control<TextBox>(config, "txtConfigNomGrup").Text = "Taller";
+            Clicar(config, "btnConfigConfirmarNom_Click");
+            Assert.True(Entorn.Esperar(() => Alertes().Contains("Canvis guardats correctament!")));
+            Assert.Equal("Taller", (await new DbSet.GrupsDbSet().GetGrup(usuari.GrupId)).Nom);
+
+            // Changing group opens the groups window; the chosen group reopens the main window.
+            int segon = await new DbSet.GrupsDbSet().CrearGrup(new Grups { Nom = "Segon", Descripcio = "Segon", TipusGrup = 1, Actiu = true, UsuariId = (int)usuari.Codi });
+            bool principalNova = false;
+            Timer rellotge = new Timer { Interval = 200 };
+            rellotge.Tick += (s, e) =>
+            {
+                frmGrupsTreball grups = Application.OpenForms.OfType<frmGrupsTreball>().FirstOrDefault(f => f.Visible);
+                grups?.Controls.Find("panelSeleccioGrup", true).Single().Controls.OfType<Button>().FirstOrDefault(b => b.Text.StartsWith("Segon"))?.PerformClick();
+                frmEvdaLio nova = Application.OpenForms.OfType<frmEvdaLio>().FirstOrDefault(f => f.Visible && f != principal);
+                if (nova != null)
+                {
+                    principalNova = true;
+                    rellotge.Stop();
+                    nova.DialogResult = DialogResult.Cancel;
+                }
+            };
+            rellotge.Start();
+            Clicar(config, "btnConfigCanviGrup_Click");
+            Assert.True(principalNova);
+            Assert.Equal(segon, new CheckDatabase().GetUsuariLocal().GrupId);
+        });
+
+        [Fact]
         public void Detall_EditaLaDescripcio() => Entorn.AlFilDeFinestres(async () =>
         {
             frmEvdaLio principal = await FinestraPrincipal();
