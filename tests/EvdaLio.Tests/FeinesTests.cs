@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
@@ -144,6 +145,57 @@ namespace EvdaLio.Tests
             Assert.Equal(segon, new CheckDatabase().GetUsuariLocal().GrupId);
         });
 
+        private static void RespondreSi()
+        {
+            Timer rellotge = new Timer { Interval = 200 };
+            rellotge.Tick += (s, e) =>
+            {
+                Form pregunta = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+                if (pregunta != null)
+                {
+                    rellotge.Stop();
+                    pregunta.DialogResult = DialogResult.Yes;
+                }
+            };
+            rellotge.Start();
+        }
+
+        [Fact]
+        public void Configuracio_TancarSessio() => Entorn.AlFilDeFinestres(async () =>
+        {
+            frmEvdaLio principal = await FinestraPrincipal();
+            Clicar(principal, "btnConfig_Click");
+            RespondreSi();
+            Clicar(Obert<frmConfig>(), "btnConfigTancarSessio_Click");
+            Assert.Equal("", new CheckDatabase().CheckToken());
+            Assert.False(new PreLoginApp().ComprovarUsuari());
+            Assert.Empty(Application.OpenForms);
+        });
+
+        [Fact]
+        public void Configuracio_EsborraLaBaseDeDadesLocal() => Entorn.AlFilDeFinestres(async () =>
+        {
+            frmEvdaLio principal = await FinestraPrincipal();
+            // The program keeps its database beside it, as database.db in the working folder.
+            string carpeta = Path.Combine(Path.GetTempPath(), "evdalio-" + Guid.NewGuid().ToString("N")), treball = Environment.CurrentDirectory;
+            Directory.CreateDirectory(carpeta);
+            File.Copy(Properties.Settings.Default.SQLite_Conn.Split(';')[0].Substring("Data Source=".Length), Path.Combine(carpeta, "database.db"));
+            Environment.CurrentDirectory = carpeta;
+            Properties.Settings.Default["SQLite_Conn"] = "Data Source=database.db;Version=3;";
+            try
+            {
+                Clicar(principal, "btnConfig_Click");
+                RespondreSi();
+                Clicar(Obert<frmConfig>(), "btnConfigEliminarBD_Click");
+                Assert.False(File.Exists(Path.Combine(carpeta, "database.db")));
+                Assert.Empty(Application.OpenForms);
+            }
+            finally
+            {
+                Environment.CurrentDirectory = treball;
+            }
+        });
+
         [Fact]
         public void Detall_EditaLaDescripcio() => Entorn.AlFilDeFinestres(async () =>
         {
@@ -221,22 +273,37 @@ namespace EvdaLio.Tests
             Assert.True(Entorn.Esperar(() => new RegistresDbLocal().GetRegistreById((int)registre.Codi).Actiu));
         });
 
-        [Fact]
-        public void Inactivitat_DescartarElTempsAturaLaTasca() => Entorn.AlFilDeFinestres(async () =>
+        /// <summary>
+        /// Each option of the idle notice, after 25 idle minutes in a task started 40 minutes ago:
+        /// the task left running afterwards (its description and how long ago it began, or none)
+        /// and the kind of idle period stored.
+        /// </summary>
+        [Theory]
+        [InlineData("btnInactMantenir_Click", 1, "Feina llarga", 40)]
+        [InlineData("btnInactDescartar_Click", 2, null, 0)]
+        [InlineData("btnInactDescartarCont_Click", 2, "Feina llarga", 0)]
+        [InlineData("btnInactAfegirTasca_Click", 4, "", 25)]
+        [InlineData("btnInactNovaDescartar_Click", 5, "", 0)]
+        public void Inactivitat_CadaOpcio(string boto, long tipus, string descripcioEnMarxa, int minutsEnMarxa) => Entorn.AlFilDeFinestres(async () =>
         {
             frmEvdaLio principal = await FinestraPrincipal();
+            Control<TextBox>(principal, "txtMainDescripcio").Text = "Feina llarga";
             await principal.ClicarCron(DateTime.Now.AddMinutes(-40));
             Registres activa = await new Cron().ComprovarTascaActiva();
-            await new ConfigDbLocal().UpdateDataInactivitat((int)new CheckDatabase().GetUsuariLocal().Codi, DateTime.Now.AddMinutes(-25));
 
             frmInactivitat inactivitat = new frmInactivitat(principal, TimeSpan.FromMinutes(25), "10:00", (int)activa.Codi, new Helpers.BackgroundSync());
             inactivitat.Show();
-            Clicar(inactivitat, "btnInactDescartar_Click");
+            Clicar(inactivitat, boto);
 
             Assert.True(Entorn.Esperar(() => inactivitat.IsDisposed));
-            Assert.Null(await new Cron().ComprovarTascaActiva());
+            Registres enMarxa = await new Cron().ComprovarTascaActiva();
+            Assert.Equal(descripcioEnMarxa, enMarxa?.Descripcio);
+            if (enMarxa != null)
+            {
+                Assert.InRange((DateTime.Now - enMarxa.DataInici.Value).TotalMinutes, minutsEnMarxa - 1, minutsEnMarxa + 1);
+            }
             System.Data.DataTable inactius = Consulta("SELECT Tipus, TempsTotal, RegistreId FROM prjInactivitat");
-            Assert.Equal(2L, inactius.Rows[0]["Tipus"]);
+            Assert.Equal(tipus, inactius.Rows[0]["Tipus"]);
             Assert.Equal(activa.Codi, inactius.Rows[0]["RegistreId"]);
             Assert.InRange(Convert.ToInt64(inactius.Rows[0]["TempsTotal"]), 24, 26);
         });
@@ -307,12 +374,19 @@ namespace EvdaLio.Tests
         });
 
         [Fact]
-        public void Safata_TancarAmagaLaFinestra() => Entorn.AlFilDeFinestres(async () =>
+        public void Safata_AmagaMostraISurt() => Entorn.AlFilDeFinestres(async () =>
         {
             frmEvdaLio principal = await FinestraPrincipal();
             Clicar(principal, "btnMainTancar_Click");
             Assert.False(principal.Visible);
             Assert.False(principal.IsDisposed);
+
+            // A click on the tray icon shows the window again; the tray menu's item exits.
+            typeof(frmEvdaLio).GetMethod("notifyIconMain_MouseClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(principal, new object[] { null, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
+            Assert.True(principal.Visible);
+            ContextMenuStrip menu = (ContextMenuStrip)typeof(frmEvdaLio).GetField("contextMenuStrip1", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(principal);
+            typeof(frmEvdaLio).GetMethod("contextMenuStrip1_ItemClicked", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(principal, new object[] { menu, new ToolStripItemClickedEventArgs(menu.Items[0]) });
+            Assert.Empty(Application.OpenForms);
         });
     }
 }
