@@ -117,7 +117,7 @@ namespace EvdaLio
         private string tSincronitzat = "Sincronitzat";
         private string tAlertaConnexio = "Torna a tenir connexió";
 
-        private string tAlertaSenseConnexio = "Torna a tenir connexió";
+        private string tAlertaSenseConnexio = "Sense connexió";
 
         #endregion TRADUCCIONS GLOBALS
 

@@ -84,6 +84,36 @@ namespace EvdaLio.Tests
         });
 
         [Fact]
+        public void Connexio_FeinaSenseXarxaPujaQuanTorna() => Entorn.AlFilDeFinestres(async () =>
+        {
+            try
+            {
+                frmEvdaLio principal = await FinestraPrincipal(senseServidor: true);
+                Usuari usuari = new CheckDatabase().GetUsuariLocal();
+                Control<TextBox>(principal, "txtMainDescripcio").Text = "Sense xarxa";
+                await principal.ClicarCron(DateTime.Now.AddMinutes(-10));
+                await principal.ClicarCron();
+                Registres registre = (await new RegistresDbLocal().GetRegistres((int)usuari.Codi, 182, usuari.GrupId)).Single(r => r.Descripcio == "Sense xarxa");
+                Assert.Equal(0, registre.CodiServidor);
+
+                Properties.Settings.Default["URL"] = Entorn.Api;
+                Assert.True(await principal.CheckConnexio());
+                Assert.Equal("Online", Control<Label>(principal, "lblMainStatus").Text);
+                Assert.Contains("Torna a tenir connexió", Alertes());
+                Assert.NotEqual(0, new RegistresDbLocal().GetRegistreById((int)registre.Codi).CodiServidor);
+
+                // Started offline, the window keeps its Catalan texts.
+                Properties.Settings.Default["URL"] = "http://127.0.0.1:9";
+                Assert.False(await principal.CheckConnexio());
+                Assert.Contains("Sense connexió", Alertes());
+            }
+            finally
+            {
+                Properties.Settings.Default["URL"] = Entorn.Api;
+            }
+        });
+
+        [Fact]
         public void Configuracio_CanviaLAgrupacio() => Entorn.AlFilDeFinestres(async () =>
         {
             frmEvdaLio principal = await FinestraPrincipal();

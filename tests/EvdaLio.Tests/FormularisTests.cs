@@ -28,16 +28,24 @@ namespace EvdaLio.Tests
 
         internal static T Control<T>(Form form, string nom) where T : Control => (T)form.Controls.Find(nom, true).Single();
 
-        internal static async Task<frmEvdaLio> FinestraPrincipal()
+        /// <summary>
+        /// Opens the main window of a new user with one entry from an hour ago; senseServidor
+        /// opens it with the server out of reach.
+        /// </summary>
+        internal static async Task<frmEvdaLio> FinestraPrincipal(bool senseServidor = false)
         {
             await Entorn.UsuariConnectat();
             LocalMethods.Cron cron = new LocalMethods.Cron();
             await cron.ComprovarTascaActiva();
             await cron.Iniciar("", "", "Ahir", DateTime.Now.AddHours(-2));
             await cron.Stop("Ahir", "", "", DateTime.Now.AddHours(-1));
+            if (senseServidor)
+            {
+                Properties.Settings.Default["URL"] = "http://127.0.0.1:9";
+            }
             frmEvdaLio principal = new frmEvdaLio();
             principal.Show();
-            Assert.True(Entorn.Esperar(() => Control<Label>(principal, "lblMainStatus").Text == "Online"), "La finestra principal no s'ha connectat");
+            Assert.True(Entorn.Esperar(() => Control<Label>(principal, "lblMainStatus").Text == (senseServidor ? "Offline" : "Online")), "La finestra principal no ha comprovat la connexió");
             // The load ends by drawing the list of entries, with its notice line.
             Assert.True(Entorn.Esperar(() => principal.Controls.Find("lblMainInfo", true).Any(), 30000), "La llista no s'ha dibuixat");
             return principal;
