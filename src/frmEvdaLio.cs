@@ -973,6 +973,8 @@ namespace EvdaLio
             }
 
             panel1.Controls.Clear();
+            // The redrawn groups start closed.
+            TasquesObertes.Clear();
 
             List<SelectRegistres> registresLin = null;
             int i = DiesFiltreCarrega;

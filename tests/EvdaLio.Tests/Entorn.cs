@@ -49,6 +49,7 @@ namespace EvdaLio.Tests
             return new CheckDatabase().GetUsuariLocal();
         }
 
+        private static readonly System.Collections.Generic.HashSet<Form> vistes = new System.Collections.Generic.HashSet<Form>();
         private static readonly BlockingCollection<Action> feinesFinestres = new BlockingCollection<Action>();
         private static readonly Thread filFinestres = IniciarFilFinestres();
 
@@ -57,6 +58,10 @@ namespace EvdaLio.Tests
             Thread fil = new Thread(() =>
             {
                 SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+                // Notes every window while it is open, dialogs inside dialogs too.
+                System.Windows.Forms.Timer vigilant = new System.Windows.Forms.Timer { Interval = 50 };
+                vigilant.Tick += (s, e) => vistes.UnionWith(Application.OpenForms.Cast<Form>());
+                vigilant.Start();
                 foreach (Action feina in feinesFinestres.GetConsumingEnumerable())
                 {
                     feina();
@@ -81,7 +86,7 @@ namespace EvdaLio.Tests
                 try
                 {
                     Task tasca = prova();
-                    Esperar(() => tasca.IsCompleted, 60000);
+                    Assert.True(Esperar(() => tasca.IsCompleted, 60000), "La prova no ha acabat en un minut");
                     tasca.GetAwaiter().GetResult();
                 }
                 catch (Exception e)
@@ -90,10 +95,18 @@ namespace EvdaLio.Tests
                 }
                 finally
                 {
-                    foreach (Form form in new System.Collections.Generic.List<Form>(Application.OpenForms.Cast<Form>()))
+                    // The windows' own timers outlive them (the no-task reminder would open a
+                    // dialog in a later test), so every window seen is stopped too.
+                    vistes.UnionWith(Application.OpenForms.Cast<Form>());
+                    foreach (Form form in vistes)
                     {
+                        foreach (System.Reflection.FieldInfo camp in form.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).Where(c => c.FieldType == typeof(System.Windows.Forms.Timer)))
+                        {
+                            (camp.GetValue(form) as System.Windows.Forms.Timer)?.Stop();
+                        }
                         form.Dispose();
                     }
+                    vistes.Clear();
                     Thread.CurrentThread.CurrentCulture = cultura;
                     Thread.CurrentThread.CurrentUICulture = culturaUi;
                     fet.Set();

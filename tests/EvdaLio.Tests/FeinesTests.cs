@@ -114,7 +114,39 @@ namespace EvdaLio.Tests
         });
 
         [Fact]
-        public void Configuracio_CanviaLAgrupacio() => Entorn.AlFilDeFinestres(async () =>
+        public void LlistaPrincipal_VeureMesObrirGrupsIReprendre() => Entorn.AlFilDeFinestres(async () =>
+        {
+            frmEvdaLio principal = await FinestraPrincipal();
+            Cron cron = new Cron();
+            foreach (int dies in new[] { 1, 1, 3, 5 })
+            {
+                await cron.Iniciar("", "", "Fa " + dies + " dies", DateTime.Now.AddDays(-dies).AddHours(-1));
+                await cron.Stop("Fa " + dies + " dies", "", "", DateTime.Now.AddDays(-dies));
+            }
+            await principal.RefrescarMain();
+            string Files() => string.Join(",", principal.Controls.Find("lblMainTitolTag", true).Select(l => l.Text));
+            Assert.Equal("Fa 3 dies,Fa 1 dies,Ahir", Files());
+
+            principal.Controls.Find("btnMainVeureMes", true).Cast<Button>().Single().PerformClick();
+            Assert.True(Entorn.Esperar(() => Files() == "Fa 5 dies,Fa 3 dies,Fa 1 dies,Ahir"));
+            Assert.Equal("Filtre: Últims 6 dies", principal.Controls.Find("lblMainInfo", true).Single().Text);
+
+            // The two entries of one day make a group that opens on a click, after a redraw too.
+            for (int cop = 0; cop < 2; cop++)
+            {
+                await principal.RefrescarMain();
+                principal.Controls.Find("btnMainCountTag", true).Cast<Button>().Single(b => b.Text == "2").PerformClick();
+                // Each entry's start and end labels share one name.
+                Assert.Equal(4, principal.Controls.Find("lblDetallDataInici", true).Length);
+            }
+
+            // A row's play button starts its task again.
+            principal.Controls.Find("lblMainTitolTag", true).First(l => l.Text == "Fa 3 dies").Parent.Controls.OfType<Button>().Single(b => b.Name.StartsWith("btnMainCronTag")).PerformClick();
+            Assert.True(Entorn.Esperar(() => new Cron().ComprovarTascaActiva().Result?.Descripcio == "Fa 3 dies"));
+        });
+
+        [Fact]
+        public void Configuracio_AgrupacioMinutsIIdioma() => Entorn.AlFilDeFinestres(async () =>
         {
             frmEvdaLio principal = await FinestraPrincipal();
             Clicar(principal, "btnConfig_Click");
@@ -127,6 +159,14 @@ namespace EvdaLio.Tests
             // A new language reopens the main window in it.
             ComboBox idiomes = Control<ComboBox>(config, "cmbConfigIdioma");
             Assert.True(Entorn.Esperar(() => idiomes.Items.Count == 3));
+
+            // Idle minutes are kept as typed; what is not a number is refused.
+            Control<TextBox>(config, "txtConfigTempsInact").Text = "15";
+            Assert.Equal("15", new ConfigDbLocal().GetConfigOpcio("TempsInactiu").Valor);
+            Assert.Equal(15, principal.MinutsInactivitat);
+            Control<TextBox>(config, "txtConfigTempsInact").Text = "quinze";
+            Assert.True(Entorn.Esperar(() => Alertes().Contains("Ha de ser un valor númèric!")));
+            Assert.Equal("15", new ConfigDbLocal().GetConfigOpcio("TempsInactiu").Valor);
             idiomes.SelectedIndex = 1;
             Clicar(config, "cmbConfigIdioma_SelectionChangeCommitted");
             Assert.Equal("es-ES", new CheckDatabase().GetUsuariLocal().NomIdioma);
@@ -144,8 +184,7 @@ namespace EvdaLio.Tests
 
             // A personal group can be renamed from the first opening of the settings.
             Button editar = Control<Button>(config, "btnConfigEditarNomGrup");
-            Assert.True(Entorn.Esperar(() => Control<ComboBox>(config, "cmbConfigIdioma").Items.Count == 3));
-            Entorn.Esperar(() => false, 1000);
+            Assert.True(Entorn.Esperar(() => Control<ComboBox>(config, "cmbConfigIdioma").Items.Count == 3, 20000));
             Assert.True(editar.Visible);
             Clicar(config, "btnConfigEditarNomGrup_Click");
             Control<TextBox>(config, "txtConfigNomGrup").Text = "Taller";
@@ -155,12 +194,16 @@ namespace EvdaLio.Tests
 
             // Changing group opens the groups window; the chosen group reopens the main window.
             int segon = await new DbSet.GrupsDbSet().CrearGrup(new Grups { Nom = "Segon", Descripcio = "Segon", TipusGrup = 1, Actiu = true, UsuariId = (int)usuari.Codi });
-            bool principalNova = false;
+            bool triat = false, principalNova = false;
             Timer rellotge = new Timer { Interval = 200 };
             rellotge.Tick += (s, e) =>
             {
-                frmGrupsTreball grups = Application.OpenForms.OfType<frmGrupsTreball>().FirstOrDefault(f => f.Visible);
-                grups?.Controls.Find("panelSeleccioGrup", true).Single().Controls.OfType<Button>().FirstOrDefault(b => b.Text.StartsWith("Segon"))?.PerformClick();
+                Button segonGrup = Application.OpenForms.OfType<frmGrupsTreball>().FirstOrDefault(f => f.Visible)?.Controls.Find("panelSeleccioGrup", true).Single().Controls.OfType<Button>().FirstOrDefault(b => b.Text.StartsWith("Segon"));
+                if (!triat && segonGrup != null)
+                {
+                    triat = true;
+                    segonGrup.PerformClick();
+                }
                 frmEvdaLio nova = Application.OpenForms.OfType<frmEvdaLio>().FirstOrDefault(f => f.Visible && f != principal);
                 if (nova != null)
                 {
