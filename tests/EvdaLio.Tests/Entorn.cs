@@ -49,6 +49,7 @@ namespace EvdaLio.Tests
             return new CheckDatabase().GetUsuariLocal();
         }
 
+        public static bool AvisEsperat;
         private static readonly System.Collections.Generic.HashSet<Form> vistes = new System.Collections.Generic.HashSet<Form>();
         private static readonly BlockingCollection<Action> feinesFinestres = new BlockingCollection<Action>();
         private static readonly Thread filFinestres = IniciarFilFinestres();
@@ -58,10 +59,20 @@ namespace EvdaLio.Tests
             Thread fil = new Thread(() =>
             {
                 SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
-                // Notes every window while it is open, dialogs inside dialogs too.
+                // Notes every window while it is open, dialogs inside dialogs too, and closes the
+                // no-task reminder that a test does not wait for.
                 System.Windows.Forms.Timer vigilant = new System.Windows.Forms.Timer { Interval = 50 };
-                vigilant.Tick += (s, e) => vistes.UnionWith(Application.OpenForms.Cast<Form>());
+                vigilant.Tick += (s, e) =>
+                {
+                    vistes.UnionWith(Application.OpenForms.Cast<Form>());
+                    foreach (frmAvisTreball avis in Application.OpenForms.OfType<frmAvisTreball>().Where(f => f.Visible && !AvisEsperat).ToList())
+                    {
+                        avis.Close();
+                    }
+                };
                 vigilant.Start();
+                // An error in a window's handler is written out instead of waiting on a dialog.
+                Application.ThreadException += (s, e) => Console.WriteLine("Error a les finestres: " + e.Exception);
                 foreach (Action feina in feinesFinestres.GetConsumingEnumerable())
                 {
                     feina();
@@ -95,6 +106,8 @@ namespace EvdaLio.Tests
                 }
                 finally
                 {
+                    // What the test set going ends on the windows it ran on, not on the next test's.
+                    Esperar(() => false, 500);
                     // The windows' own timers outlive them (the no-task reminder would open a
                     // dialog in a later test), so every window seen is stopped too.
                     vistes.UnionWith(Application.OpenForms.Cast<Form>());
@@ -107,6 +120,7 @@ namespace EvdaLio.Tests
                         form.Dispose();
                     }
                     vistes.Clear();
+                    AvisEsperat = false;
                     Thread.CurrentThread.CurrentCulture = cultura;
                     Thread.CurrentThread.CurrentUICulture = culturaUi;
                     fet.Set();

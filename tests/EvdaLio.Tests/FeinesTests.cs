@@ -426,6 +426,7 @@ namespace EvdaLio.Tests
         public void AvisSenseTasca_RepreLaDarrera() => Entorn.AlFilDeFinestres(async () =>
         {
             frmEvdaLio principal = await FinestraPrincipal();
+            Entorn.AvisEsperat = true;
             bool avisObert = false;
             Timer rellotge = new Timer { Interval = 200 };
             rellotge.Tick += (s, e) =>
@@ -444,6 +445,8 @@ namespace EvdaLio.Tests
 
             Assert.True(Entorn.Esperar(() => avisObert, 20000));
             Assert.True(Entorn.Esperar(() => new Cron().ComprovarTascaActiva().Result?.Descripcio == "Ahir", 10000));
+            // The resumed task opens its detail last.
+            Obert<frmDetall>();
         });
 
         [Fact]
