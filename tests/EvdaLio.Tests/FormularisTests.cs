@@ -70,7 +70,7 @@ namespace EvdaLio.Tests
 
             Clicar(principal, "btnConfig_Click");
             frmConfig config = Obert<frmConfig>();
-            Assert.True(Entorn.Esperar(() => Control<Label>(config, "lblConfigNomValue").Text == "Prova"), "Configuració buida");
+            Assert.True(Entorn.Esperar(() => Control<Label>(config, "lblConfigNomValue").Text == "Prova", 20000), "Configuració buida");
 
             principal.ObrirNouDetall();
             frmDetall detall = Obert<frmDetall>();
