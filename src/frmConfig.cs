@@ -82,11 +82,10 @@ namespace EvdaLio
             usuari = bd.GetUsuariLocal();
             CarregarValorsGenerals(lConfiguracio);
             ColocarElements();
-            // The group and translations are fetched only when connected. Otherwise the defaults
-            // above and the previous static infoGrup stay in use.
+            // The translations are fetched only when connected. Otherwise the defaults above stay
+            // in use. The group is fetched by CarregarValorsGenerals, which needs it.
             if(await this.mainForm.CheckConnexio())
             {
-                infoGrup = await grupDbSet.GetGrup(usuari.GrupId);
                 TraduirForm();
             }            
 
@@ -672,8 +671,7 @@ namespace EvdaLio
                     this.cmbConfigIdioma.SelectedIndex = index_idioma;
 
 
-                    // Name editing is offered only when TipusGrup is 1. The group is read here,
-                    // as Load's own request may not have come back yet.
+                    // Name editing is offered only when TipusGrup is 1.
                     infoGrup = await grupDbSet.GetGrup(usuari.GrupId);
                     if (infoGrup.TipusGrup != 1)
                     {
