@@ -195,8 +195,7 @@ namespace EvdaLio.Tests
             // Changing group opens the groups window; the chosen group reopens the main window.
             int segon = await new DbSet.GrupsDbSet().CrearGrup(new Grups { Nom = "Segon", Descripcio = "Segon", TipusGrup = 1, Actiu = true, UsuariId = (int)usuari.Codi });
             bool triat = false, principalNova = false;
-            Timer rellotge = new Timer { Interval = 200 };
-            rellotge.Tick += (s, e) =>
+            FinsQueFet(() =>
             {
                 Button segonGrup = Application.OpenForms.OfType<frmGrupsTreball>().FirstOrDefault(f => f.Visible)?.Controls.Find("panelSeleccioGrup", true).Single().Controls.OfType<Button>().FirstOrDefault(b => b.Text.StartsWith("Segon"));
                 if (!triat && segonGrup != null)
@@ -208,30 +207,42 @@ namespace EvdaLio.Tests
                 if (nova != null)
                 {
                     principalNova = true;
-                    rellotge.Stop();
                     nova.DialogResult = DialogResult.Cancel;
                 }
-            };
-            rellotge.Start();
+                return principalNova;
+            });
             Clicar(config, "btnConfigCanviGrup_Click");
             Assert.True(principalNova);
             Assert.Equal(segon, new CheckDatabase().GetUsuariLocal().GrupId);
         });
 
-        private static void RespondreSi()
+        /// <summary>
+        /// Runs the step every 200 ms on the windows' thread until it says it is done. The
+        /// program's dialogs hold the test's own code until they close, but its timers still run.
+        /// </summary>
+        private static void FinsQueFet(Func<bool> pas)
         {
             Timer rellotge = new Timer { Interval = 200 };
             rellotge.Tick += (s, e) =>
             {
-                Form pregunta = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
-                if (pregunta != null)
+                rellotge.Stop();
+                if (!pas())
                 {
-                    rellotge.Stop();
-                    pregunta.DialogResult = DialogResult.Yes;
+                    rellotge.Start();
                 }
             };
             rellotge.Start();
         }
+
+        private static void RespondreSi() => FinsQueFet(() =>
+        {
+            Form pregunta = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+            if (pregunta != null)
+            {
+                pregunta.DialogResult = DialogResult.Yes;
+            }
+            return pregunta != null;
+        });
 
         [Fact]
         public void Configuracio_TancarSessio() => Entorn.AlFilDeFinestres(async () =>
@@ -402,18 +413,16 @@ namespace EvdaLio.Tests
 
             // The main window opens as a dialog: note it and close it so the test goes on.
             bool principalOberta = false;
-            Timer rellotge = new Timer { Interval = 200 };
-            rellotge.Tick += (s, e) =>
+            FinsQueFet(() =>
             {
                 frmEvdaLio principal = Application.OpenForms.OfType<frmEvdaLio>().FirstOrDefault(f => f.Visible);
                 if (principal != null)
                 {
                     principalOberta = true;
-                    rellotge.Stop();
                     principal.DialogResult = DialogResult.Cancel;
                 }
-            };
-            rellotge.Start();
+                return principalOberta;
+            });
             Clicar(grups, "btnGrupsCrearPersonal_Click");
 
             Assert.True(Entorn.Esperar(() => principalOberta, 20000));
@@ -428,18 +437,16 @@ namespace EvdaLio.Tests
             frmEvdaLio principal = await FinestraPrincipal();
             Entorn.AvisEsperat = true;
             bool avisObert = false;
-            Timer rellotge = new Timer { Interval = 200 };
-            rellotge.Tick += (s, e) =>
+            FinsQueFet(() =>
             {
                 frmAvisTreball avis = Application.OpenForms.OfType<frmAvisTreball>().FirstOrDefault(f => f.Visible);
                 if (avis != null && avis.Controls.OfType<Button>().First().Enabled)
                 {
                     avisObert = true;
-                    rellotge.Stop();
                     avis.Controls.OfType<Button>().First().PerformClick();
                 }
-            };
-            rellotge.Start();
+                return avisObert;
+            });
 
             typeof(frmEvdaLio).GetMethod("ComprovarTreballActiu", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(principal, new object[] { null, EventArgs.Empty });
 
