@@ -118,17 +118,19 @@ namespace EvdaLio.Tests
         {
             frmEvdaLio principal = await FinestraPrincipal();
             Cron cron = new Cron();
-            foreach (int dies in new[] { 1, 1, 3, 5 })
+            // Mid-morning of each day, so that no entry falls on the day of the window's own entry,
+            // which is yesterday's when the test runs soon after midnight.
+            foreach (int dies in new[] { 2, 2, 3, 5 })
             {
-                await cron.Iniciar("", "", "Fa " + dies + " dies", DateTime.Now.AddDays(-dies).AddHours(-1));
-                await cron.Stop("Fa " + dies + " dies", "", "", DateTime.Now.AddDays(-dies));
+                await cron.Iniciar("", "", "Fa " + dies + " dies", DateTime.Today.AddDays(-dies).AddHours(10));
+                await cron.Stop("Fa " + dies + " dies", "", "", DateTime.Today.AddDays(-dies).AddHours(11));
             }
             await principal.RefrescarMain();
             string Files() => string.Join(",", principal.Controls.Find("lblMainTitolTag", true).Select(l => l.Text));
-            Assert.Equal("Fa 3 dies,Fa 1 dies,Ahir", Files());
+            Assert.Equal("Fa 3 dies,Fa 2 dies,Ahir", Files());
 
             principal.Controls.Find("btnMainVeureMes", true).Cast<Button>().Single().PerformClick();
-            Assert.True(Entorn.Esperar(() => Files() == "Fa 5 dies,Fa 3 dies,Fa 1 dies,Ahir"));
+            Assert.True(Entorn.Esperar(() => Files() == "Fa 5 dies,Fa 3 dies,Fa 2 dies,Ahir"));
             Assert.Equal("Filtre: Últims 6 dies", principal.Controls.Find("lblMainInfo", true).Single().Text);
 
             // The two entries of one day make a group that opens on a click, after a redraw too.
