@@ -313,11 +313,12 @@ namespace EvdaLio
         /// <summary>
         /// This is an application-wide filter. A left click on the form, the drag panel or the
         /// title label is turned into a caption click, so Windows drags the borderless window.
-        /// Returning true swallows the original click.
+        /// Returning true swallows the original click. Only Windows has user32; elsewhere (Mono) the
+        /// click is left to the control.
         /// </summary>
         public bool PreFilterMessage(ref Message m)
         {
-            if (m.Msg == WM_LBUTTONDOWN && controlsToMove.Contains(FromHandle(m.HWnd)))
+            if (m.Msg == WM_LBUTTONDOWN && controlsToMove.Contains(FromHandle(m.HWnd)) && Environment.OSVersion.Platform == PlatformID.Win32NT)
             {
                 // The capture taken by the control on button down is released first, so the
                 // non-client drag can take over.

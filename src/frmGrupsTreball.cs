@@ -91,7 +91,7 @@ namespace EvdaLio
 
         public bool PreFilterMessage(ref Message m)
         {
-            if (m.Msg == WM_LBUTTONDOWN && controlsToMove.Contains(Control.FromHandle(m.HWnd)))
+            if (m.Msg == WM_LBUTTONDOWN && controlsToMove.Contains(Control.FromHandle(m.HWnd)) && Environment.OSVersion.Platform == PlatformID.Win32NT)
             {
                 // The press on the control has captured the mouse. Capture is released first so
                 // the caption message below can start a normal window move.
@@ -189,9 +189,9 @@ namespace EvdaLio
         }
         private void pnlGrupDrag_MouseMove(object sender, MouseEventArgs e)
         {
-            // The move starts only while the left button is held. Other buttons leave the window
-            // in place.
-            if (e.Button == MouseButtons.Left)
+            // The move starts only while the left button is held, and only on Windows, which has
+            // user32. Other buttons leave the window in place.
+            if (e.Button == MouseButtons.Left && Environment.OSVersion.Platform == PlatformID.Win32NT)
             {
                 ReleaseCapture();
                 SendMessage(this.Handle, WM_NCLBUTTONDOWN, HT_CAPTION, 0);

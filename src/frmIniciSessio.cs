@@ -65,12 +65,13 @@ namespace EvdaLio
         /// <summary>
         /// Left-button presses on the form or panelDrag become a native title-bar drag, because the
         /// form has no border or caption of its own. Returning true swallows the click, so those
-        /// controls never receive it.
+        /// controls never receive it. Only Windows has user32; elsewhere (Mono) the click is left
+        /// to the control.
         /// </summary>
         public bool PreFilterMessage(ref Message m)
         {
             // si es un click del botó esquerre i el control es un dels del controls to move
-            if (m.Msg == WM_LBUTTONDOWN && controlsToMove.Contains(Control.FromHandle(m.HWnd)))
+            if (m.Msg == WM_LBUTTONDOWN && controlsToMove.Contains(Control.FromHandle(m.HWnd)) && Environment.OSVersion.Platform == PlatformID.Win32NT)
             {
                 // The pressed control holds mouse capture; it must be released first or the
                 // simulated caption press does not start the window move.

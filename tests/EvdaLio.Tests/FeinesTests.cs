@@ -473,5 +473,50 @@ namespace EvdaLio.Tests
             typeof(frmEvdaLio).GetMethod("contextMenuStrip1_ItemClicked", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(principal, new object[] { menu, new ToolStripItemClickedEventArgs(menu.Items[0]) });
             Assert.Empty(Application.OpenForms);
         });
+
+        /// <summary>
+        /// A left press, a move and a release on the control, each handed on as Mono's message loop
+        /// does: through the application's message filters, then to the control if none took it.
+        /// </summary>
+        private static void ArrossegarAmbElRatoli(Control control)
+        {
+            foreach ((int missatge, int botons) in new[] { (0x0201, 1), (0x0200, 1), (0x0202, 0) })
+            {
+                Message m = Message.Create(control.Handle, missatge, (IntPtr)botons, IntPtr.Zero);
+                if (!Application.FilterMessage(ref m))
+                {
+                    typeof(Control).GetMethod("WndProc", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(control, new object[] { m });
+                }
+            }
+        }
+
+        [Fact]
+        public void Arrossegar_TitolDeLaFinestraPrincipal() => Entorn.AlFilDeFinestres(async () =>
+        {
+            frmEvdaLio principal = await FinestraPrincipal();
+            ArrossegarAmbElRatoli(Control<Label>(principal, "lblMainTitol"));
+            ArrossegarAmbElRatoli(Control<Panel>(principal, "panelMainDrag"));
+            Assert.True(principal.Visible);
+        });
+
+        [Fact]
+        public void Arrossegar_FinestraDInici() => Entorn.AlFilDeFinestres(async () =>
+        {
+            Entorn.BaseDadesNova();
+            frmIniciSessio inici = new frmIniciSessio();
+            inici.Show();
+            ArrossegarAmbElRatoli(Control<Panel>(inici, "panelDrag"));
+            Assert.True(inici.Visible);
+        });
+
+        [Fact]
+        public void Arrossegar_FinestraDeGrups() => Entorn.AlFilDeFinestres(async () =>
+        {
+            await Entorn.UsuariConnectat();
+            frmGrupsTreball grups = new frmGrupsTreball("ca-ES");
+            grups.Show();
+            ArrossegarAmbElRatoli(Control<Panel>(grups, "pnlGrupDrag"));
+            Assert.True(grups.Visible);
+        });
     }
 }
