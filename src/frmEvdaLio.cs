@@ -1396,6 +1396,7 @@ namespace EvdaLio
 
             /*Avis Sincronitzacio*/
             this.pnlMainTag.Controls.Add(picMainAvisSincro);
+            this.picMainAvisSincro.Visible = nouRegistre.DataTraspassat == null;
             this.pnlMainTag.Dock = DockStyle.Top;
             // The Codi suffix lets btnMainCountTag_VeureTasques find this row's "pnlMainDetall" +
             // Codi. Find returns the first match, so Codi should be unique among loaded rows.

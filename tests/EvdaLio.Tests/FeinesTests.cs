@@ -518,5 +518,23 @@ namespace EvdaLio.Tests
             ArrossegarAmbElRatoli(Control<Panel>(grups, "pnlGrupDrag"));
             Assert.True(grups.Visible);
         });
+
+        [Fact]
+        public void LlistaPrincipal_FilaSincronitzadaMostraElSeuText() => Entorn.AlFilDeFinestres(async () =>
+        {
+            frmEvdaLio principal = await FinestraPrincipal();
+            Usuari usuari = new CheckDatabase().GetUsuariLocal();
+            Assert.True(Entorn.Esperar(() => new RegistresDbLocal().GetRegistres((int)usuari.Codi, 182, usuari.GrupId).Result.Single().DataTraspassat != null));
+            Cron cron = new Cron();
+            await cron.Iniciar("", "", "Sense pujar", DateTime.Today.AddDays(-2).AddHours(10));
+            await cron.Stop("Sense pujar", "", "", DateTime.Today.AddDays(-2).AddHours(11));
+            await principal.RefrescarMain();
+
+            // Nothing covers a synced entry's description; an entry not yet synced keeps its warning.
+            Label sincronitzada = principal.Controls.Find("lblMainTitolTag", true).Cast<Label>().Single(l => l.Text == "Ahir");
+            Assert.DoesNotContain(sincronitzada.Parent.Controls.Cast<Control>(), c => c != sincronitzada && c.Visible && c.Bounds.IntersectsWith(sincronitzada.Bounds));
+            Label pendent = principal.Controls.Find("lblMainTitolTag", true).Cast<Label>().Single(l => l.Text == "Sense pujar");
+            Assert.Contains(pendent.Parent.Controls.OfType<PictureBox>(), p => p.Visible && p.Size == new System.Drawing.Size(16, 16) && p.BackgroundImage != null);
+        });
     }
 }
