@@ -179,8 +179,10 @@ api.MapGet("/descripcions/GetDescripcions", (HttpRequest req, long GrupId, strin
     Results.Json(db.Descripcions.Where(d => (long)d["GrupId"] == GrupId && DeOrigen((string)d["OrigenDades"], OrigenDades)).ToList())));
 api.MapPost("/descripcions/CrearDescripcio", (HttpRequest req, Dictionary<string, JsonElement> d) => AmbToken(req, _ => Results.Json(db.Afegir(db.Descripcions, d))));
 
+// The group options are the server's own; every group gets the values the stand-in was started
+// with (for example --Descripcions_Fixes 1), "0" by default.
 api.MapGet("/config/GetConfig", (HttpRequest req, long GrupId) => AmbToken(req, _ =>
-    Results.Json(new[] { "Descripcions_Fixes", "Camp_Prioritari" }.Select(def => new { Definicio = def, ValorEvdaLio = "0", ValorOrigen = "0", GrupId = GrupId.ToString() }))));
+    Results.Json(new[] { "Descripcions_Fixes", "Camp_Prioritari" }.Select(def => new { Definicio = def, ValorEvdaLio = app.Configuration[def] ?? "0", ValorOrigen = "0", GrupId = GrupId.ToString() }))));
 
 api.MapGet("/config/GetIdiomes", (HttpRequest req) => AmbToken(req, _ => Results.Json(new[]
 {

@@ -188,11 +188,17 @@ namespace EvdaLio.Tests
             Button editar = Control<Button>(config, "btnConfigEditarNomGrup");
             Assert.True(Entorn.Esperar(() => Control<ComboBox>(config, "cmbConfigIdioma").Items.Count == 3, 20000));
             Assert.True(editar.Visible);
-            Clicar(config, "btnConfigEditarNomGrup_Click");
-            Control<TextBox>(config, "txtConfigNomGrup").Text = "Taller";
-            Clicar(config, "btnConfigConfirmarNom_Click");
+            editar.PerformClick();
+            TextBox nom = Control<TextBox>(config, "txtConfigNomGrup");
+            Assert.True(nom.Enabled && !nom.ReadOnly, "No es pot escriure el nom del grup");
+            nom.Text = "Taller";
+            Control<Button>(config, "btnConfigConfirmarNom").PerformClick();
             Assert.True(Entorn.Esperar(() => Alertes().Contains("Canvis guardats correctament!")));
             Assert.Equal("Taller", (await new DbSet.GrupsDbSet().GetGrup(usuari.GrupId)).Nom);
+            config.Close();
+            Clicar(principal, "btnConfig_Click");
+            config = Obert<frmConfig>();
+            Assert.True(Entorn.Esperar(() => Control<TextBox>(config, "txtConfigNomGrup").Text == "Taller", 20000));
 
             // Changing group opens the groups window; the chosen group reopens the main window.
             int segon = await new DbSet.GrupsDbSet().CrearGrup(new Grups { Nom = "Segon", Descripcio = "Segon", TipusGrup = 1, Actiu = true, UsuariId = (int)usuari.Codi });
@@ -335,6 +341,8 @@ namespace EvdaLio.Tests
             Assert.True(Entorn.Esperar(() => Control<TextBox>(detall, "txtDetallClient").Text == "Fusteria Pla"));
             Crear(detall, "btnDetallAfegirProjecte_Click", "Taulells");
             Assert.True(Entorn.Esperar(() => new RegistresDbLocal().GetRegistreById((int)registre.Codi).NomProjecte == "Taulells"));
+            // The stand-in of the tests gives the group fixed descriptions, so their buttons show.
+            Assert.True(Control<Button>(detall, "btnDetallAfegirDescripcio").Visible && Control<Button>(detall, "btnDetallCercarDescripcio").Visible);
             Crear(detall, "btnDetallAfegirDescripcio_Click", "Reunió setmanal");
             Assert.True(Entorn.Esperar(() => new RegistresDbLocal().GetRegistreById((int)registre.Codi).Descripcio == "Reunió setmanal", 8000));
 

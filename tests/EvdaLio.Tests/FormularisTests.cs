@@ -75,6 +75,8 @@ namespace EvdaLio.Tests
             principal.ObrirNouDetall();
             frmDetall detall = Obert<frmDetall>();
             Assert.True(Entorn.Esperar(() => Control<Panel>(detall, "pnlDetallPrincipal").Visible), "Detall buit");
+            // A new entry has no sync state to show.
+            Assert.False(Control<Label>(detall, "lblDetallSyncNom").Visible);
 
             Clicar(principal, "btnMainPrint_Click");
             Assert.True(Obert<frmLlistat>().Visible);
