@@ -1318,7 +1318,6 @@ namespace EvdaLio
             this.lblMainAvuiCron.AutoSize = true;
             this.lblMainAvuiCron.Font = new Font("Segoe UI", 10F, (FontStyle.Bold), GraphicsUnit.Point);
             this.lblMainAvuiCron.ForeColor = System.Drawing.Color.Black;
-            this.lblMainAvuiCron.Location = new Point(panel1.Width - lblMainAvuiCron.Width - 10, 9);
             this.lblMainAvuiCron.Name = "lblMainAvuiCron";
             this.lblMainAvuiCron.Size = new Size(55, 14);
 
@@ -1331,6 +1330,8 @@ namespace EvdaLio
             }
 
             this.pnlMainDataTag.Controls.Add(this.lblMainAvuiCron);
+            // Placed once in its panel, where the label takes its text's width under Mono too.
+            this.lblMainAvuiCron.Location = new Point(panel1.Width - lblMainAvuiCron.Width - 10, 9);
             this.pnlMainDataTag.Controls.Add(this.lblMainAvui);
             this.pnlMainDataTag.Dock = System.Windows.Forms.DockStyle.Top;
             this.pnlMainDataTag.Name = "pnlMainDataTag";

@@ -75,6 +75,11 @@ namespace EvdaLio.Tests
             Assert.Null(await new Cron().ComprovarTascaActiva());
             await principal.RefrescarMain();
             Assert.Contains(principal.Controls.Find("lblMainInfo", true).Cast<Label>(), l => l.Text.StartsWith("Filtre: Últims 4"));
+            // Each day's total lies whole inside the list, 10 px from its right edge.
+            Panel llista = Control<Panel>(principal, "panel1");
+            Control[] totals = principal.Controls.Find("lblMainAvuiCron", true).Where(l => l.Text != "").ToArray();
+            Assert.NotEmpty(totals);
+            Assert.All(totals, l => Assert.Equal(llista.Width - 10, l.Right));
 
             // With a client required and none shown, the timer does not start.
             await new ConfigDbLocal().InsertOrUpdateConfig("ClientObligatori", "1");
