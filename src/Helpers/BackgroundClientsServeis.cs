@@ -101,8 +101,9 @@ namespace EvdaLio.Helpers
             {
                 await SyncClientsProjectesLocals();
 
-                // 3600000 ms = 60 × 60 × 1000, one hour between passes.
-                System.Threading.Thread.Sleep(3600000);
+                // 3600000 ms = 60 × 60 × 1000, one hour between passes. The wait holds no pool
+                // thread: under Mono the HTTP replies of the rest of the program need those threads.
+                await Task.Delay(3600000);
             }
         }
 
