@@ -50,15 +50,7 @@ namespace EvdaLio
 
         private void CarregarDarrerRegistre()
         {
-            try
-            {
-                darrerRegistre = dbRegistresLocal.GetLastRegistre((int)new CheckDatabase().GetUsuariLocal().GrupId);
-            }
-            catch (InvalidCastException)
-            {
-                // With no entries at all the query still gives one row of nulls.
-                darrerRegistre = null;
-            }
+            darrerRegistre = dbRegistresLocal.GetLastRegistre((int)new CheckDatabase().GetUsuariLocal().GrupId);
             btnAvisReprendre.Enabled = darrerRegistre != null;
             lblAvisDarreraTasca.Text = darrerRegistre == null ? "" : "Darrera tasca: " + darrerRegistre.Descripcio + "\n" + darrerRegistre.NomContacte + " " + darrerRegistre.NomProjecte;
         }

@@ -539,7 +539,7 @@ namespace EvdaLio
             Control c = this.Controls.Find("pnlMainDetall" + CodiPanell, true)[0];
             if (!TasquesObertes.Contains((int)CodiPanell))
             {
-                List<Registres> resultat = cron.GetDetallRegistres(ContacteId, ProjecteId, DataDia, AgrupacioId, VeureInactius);
+                List<Registres> resultat = cron.GetDetallRegistres(ContacteId, ProjecteId, DataDia, AgrupacioId, VeureInactius, CodiPanell);
                 // The panel is hidden while rows are added and shown again afterwards.
                 c.Visible = false;
                 if (resultat != null)

@@ -58,10 +58,11 @@ namespace EvdaLio.DbSet
 
             APICalls apic = new APICalls();
 
-            // The group object is sent as the POST body and the reply is read as one Int32.
+            // The group object is sent as the POST body and the reply is read as one Int32; a
+            // failed call answers "", which gives 0.
             var jsonText =await apic.PostAuth(API_URL, insertGrup, ch.CheckToken());
 
-            return JsonConvert.DeserializeObject<Int32>(jsonText);
+            return JsonConvert.DeserializeObject<Int32?>(jsonText) ?? 0;
 
          }
 
@@ -75,10 +76,10 @@ namespace EvdaLio.DbSet
             APICalls apic = new APICalls();
 
             // Update goes out as PUT with the whole group, and the reply is again read as an
-            // Int32.
+            // Int32, 0 when the call failed.
             var jsonText =await apic.PutAuth(API_URL, insertGrup, ch.CheckToken());
 
-            return JsonConvert.DeserializeObject<Int32>(jsonText);
+            return JsonConvert.DeserializeObject<Int32?>(jsonText) ?? 0;
 
          }
     }

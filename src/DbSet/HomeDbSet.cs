@@ -10,8 +10,8 @@ namespace EvdaLio.DbSet
     {
         
         /// <summary>
-        /// async void: callers cannot await this, and an exception thrown after the first await is
-        /// not returned to them.
+        /// async void: callers cannot await this, so a failure is kept in the local log instead of
+        /// being thrown to them.
         /// </summary>
         public async void CrearLog(string accio, string nom_taula, int idRegistre, string nomRegistre, string descripcio_error){
 
@@ -43,8 +43,7 @@ namespace EvdaLio.DbSet
 
             
             }catch(Exception ex){
-                // Rethrowing keeps only the message; the original type and stack trace are lost.
-                throw new Exception(ex.Message);
+                await new Helpers.ControlarLogs().Log("Error al crear el log! " + ex.Message, accio, nom_taula, nomRegistre);
             }
         }
     }

@@ -79,7 +79,7 @@ namespace EvdaLio.DbSet
 
             // If the PUT failed, jsonResult is "" and this yields 0, so 0 should be treated as no
             // result.
-            int resultat = Newtonsoft.Json.JsonConvert.DeserializeObject<int>(jsonResult);
+            int resultat = Newtonsoft.Json.JsonConvert.DeserializeObject<int?>(jsonResult) ?? 0;
             return resultat;
         }
     }

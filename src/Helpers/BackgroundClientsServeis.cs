@@ -28,6 +28,9 @@ namespace EvdaLio.Helpers
 
         private bool Conn = true;
 
+        // The pass loop awaits, so the worker is idle while it runs; this marks it as running.
+        private bool bucleEnMarxa = false;
+
         private Usuari _usu = new Usuari();
 
         public BackgroundClientsServeis(Usuari usu)
@@ -47,8 +50,10 @@ namespace EvdaLio.Helpers
             Conn = _Conn;
 
             // Starts nothing when offline or when a pass is already running.
-            if (Conn && !bgWorker.IsBusy)
+            if (Conn && !bucleEnMarxa)
             {
+                bucleEnMarxa = true;
+                bgWorker.DoWork -= BackgroundWorkerOnDoWork;
                 bgWorker.DoWork += BackgroundWorkerOnDoWork;
                 bgWorker.RunWorkerAsync();
             }
@@ -105,6 +110,7 @@ namespace EvdaLio.Helpers
                 // thread: under Mono the HTTP replies of the rest of the program need those threads.
                 await Task.Delay(3600000);
             }
+            bucleEnMarxa = false;
         }
 
         private async Task SincroMergeContactes(List<Contacte> contactesLocal, List<Contacte> contactesNuvol)

@@ -176,7 +176,7 @@ namespace EvdaLio.LocalMethods
 
                         dic["Nom"] = "Camp_Prioritari";
                         dic["Valor"] = "0";
-                        dic["Descripcio"] = "Marca per saber si el grup utilitza descripcions fixes";
+                        dic["Descripcio"] = "Camp per saber quin és el prioritari a l'hora de seleccionar la tasca";
                         await sh.Insert("cfgConfig", dic);
                     }
 

@@ -436,10 +436,9 @@ namespace EvdaLio.LocalMethods
                     if (ClientId == "")
                     {//Comprovem que el nom no existeixi, així n'assegurem la unicitat.
 
-                        // LIKE without wildcards compares the whole name, and in SQLite it ignores
-                        // ASCII case, so "ACME" finds "Acme". This keeps one row per name in a
-                        // company.
-                        strSelect = "SELECT * FROM mesContactes WHERE Nom LIKE '" + EscapaText(Nom) + "' AND EmpresaId = " + EmpresaId + ";";
+                        // NOCASE compares the whole name ignoring ASCII case, so "ACME" finds
+                        // "Acme". This keeps one row per name in a company.
+                        strSelect = "SELECT * FROM mesContactes WHERE Nom = '" + EscapaText(Nom) + "' COLLATE NOCASE AND EmpresaId = " + EmpresaId + ";";
                         var dataTable = sh.Select(strSelect);
                         if (dataTable != null && dataTable.Rows.Count > 0)
                         {
@@ -477,6 +476,7 @@ namespace EvdaLio.LocalMethods
                         // With a ClientId given, lookup is by that id across all companies. An
                         // existing row is left unchanged, and a row is inserted only when the id
                         // is unknown.
+                        idClient = ClientId;
                         strSelect = "SELECT * FROM mesContactes WHERE ClientId = '" + EscapaText(ClientId) + "';";
                         var dataTable = sh.Select(strSelect);
                         if (dataTable != null && dataTable.Rows.Count > 0)

@@ -98,10 +98,10 @@ namespace EvdaLio.LocalMethods
 
                     dicDataCap["DataFinal"] = dataFinalDef;
                     dicDataCap["DataFinalReal"] = dataFinalDef;
-                    // The "hh" format covers only the hours part of the TimeSpan, so whole days
-                    // are dropped. For example, 1 day 2 h 5 min is stored as "02:05:00". A
-                    // negative span also loses its sign.
-                    dicDataCap["TempsTotal"] = diff.ToString(@"hh\:mm\:ss");
+                    // As the detail form stores it: the time within the day, with its sign, and
+                    // the whole days apart. For example, 1 day 2 h 5 min is "02:05:00" and 1.
+                    dicDataCap["TempsTotal"] = new TimeSpan(diff.Hours, diff.Minutes, diff.Seconds).ToString();
+                    dicDataCap["DiesTotal"] = diff.Days;
                     dicDataCap["Modificat"] = 1;
 
                     await sh.Update("prjRegistres", dicDataCap, dicCondCap, true);
@@ -245,7 +245,7 @@ namespace EvdaLio.LocalMethods
         /// Returns the entries behind one row of GetMainRegistres, using the same agrupacioId
         /// meanings. It filters by the user cached in the static field, not by a parameter.
         /// </summary>
-        public List<Registres> GetDetallRegistres(string ContacteId, string ProjecteId, string DataDia, long agrupacioId = 0, bool veureInactius = false)
+        public List<Registres> GetDetallRegistres(string ContacteId, string ProjecteId, string DataDia, long agrupacioId = 0, bool veureInactius = false, long Codi = 0)
         {
             List<Registres> listRegistres = null;
             int actiu = 0;
@@ -266,9 +266,8 @@ namespace EvdaLio.LocalMethods
                         whereCommand = "reg.ProjecteId = '" + Esc(ProjecteId) + "' AND DataDia = '" + Esc(DataDia) + "'";
                         break;
                     case 2:
-                        // For single entries the condition is just the Codi column, so any row
-                        // whose Codi is non-zero passes.
-                        whereCommand = "reg.Codi";
+                        // Single entries: the row's own entry.
+                        whereCommand = "reg.Codi = " + Codi;
                         break;
                     case 3:
                         whereCommand = " DataDia = '" + Esc(DataDia) + "'";

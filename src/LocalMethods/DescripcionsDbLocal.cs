@@ -149,7 +149,7 @@ namespace EvdaLio.LocalMethods
                 {
                     command = "SELECT * "
                         + "FROM prjDescripcions "
-                        + "WHERE Descripcio LIKE '" + Esc(Descripcio) + "' "
+                        + "WHERE Descripcio = '" + Esc(Descripcio) + "' COLLATE NOCASE "
                         + "AND EmpresaId = " + GrupId + " AND OrigenDades = 1;";
                     DataTable dt = sh.Select(command);
                     if (dt != null && dt.Rows.Count > 0)
@@ -173,8 +173,7 @@ namespace EvdaLio.LocalMethods
                     else
                     {
                         idDescripcio = des.DescripcioId;
-                        // The text is rewritten in case LIKE matched it with different letter
-                        // case.
+                        // The text is rewritten in case it matched with different letter case.
                         sh.Execute("UPDATE prjDescripcions SET Actiu = 1, Descripcio = '" + Esc(Descripcio) + "' WHERE Codi = " + des.Codi + "");
                     }
                 }

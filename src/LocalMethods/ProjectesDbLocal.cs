@@ -132,18 +132,15 @@ namespace EvdaLio.LocalMethods
                                 DateTime datafinal = r.DataFinal.Value;
                                 temps = datafinal.Subtract(Data);
 
-                                // Spans longer than 23:59:59 keep only the clock-time difference,
-                                // measured on the end's own day. For example, a start of 1 Mar
+                                // Spans longer than 23:59:59 keep only the time within the last
+                                // day. For example, a start of 1 Mar
                                 // 09:00 and an end of 3 Mar 17:30 give 08:30:00 here and 2 in the
                                 // day count.
                                 if (TimeSpan.Compare(temps, new TimeSpan(23, 59, 59)) == 1)
                                 {
-                                    // This assumes the start's clock time comes no later than the
-                                    // end's clock time. If it does, for example a start at 18:00
-                                    // with an end at 09:00 two days later, the span comes out
-                                    // negative.
-                                    DateTime DataAmbHoraFinal = new DateTime(datafinal.Year, datafinal.Month, datafinal.Day, Data.Hour, Data.Minute, Data.Second);
-                                    temps = datafinal.Subtract(DataAmbHoraFinal);
+                                    // The whole days are taken off, so a start at 18:00 with an
+                                    // end at 09:00 two days later gives 15:00:00 and 1 day.
+                                    temps = temps.Subtract(TimeSpan.FromDays(temps.Days));
                                 }
                                 // The day count uses the full span, not the clipped one, so a span
                                 // of 1 day 23 hours counts as 1 day.
@@ -166,13 +163,11 @@ namespace EvdaLio.LocalMethods
                             DateTime datainici = (DateTime)r.DataInici.Value;
                             temps = Data.Subtract(datainici);
 
-                            // This clips the span the same way as the start branch, but anchors it
-                            // on the start's date. For example, a start of 1 Mar 09:00 and an end
-                            // of 3 Mar 17:30 give 08:30:00.
+                            // This clips the span the same way as the start branch. For example, a
+                            // start of 1 Mar 09:00 and an end of 3 Mar 17:30 give 08:30:00.
                             if (TimeSpan.Compare(temps, new TimeSpan(23, 59, 59)) == 1)
                             {
-                                DateTime DataAmbHoraInici = new DateTime(datainici.Year, datainici.Month, datainici.Day, Data.Hour, Data.Minute, Data.Second);
-                                temps = DataAmbHoraInici.Subtract(datainici);
+                                temps = temps.Subtract(TimeSpan.FromDays(temps.Days));
                             }
                             dies = Math.Floor(Data.Subtract(datainici).TotalDays);
 
@@ -366,11 +361,10 @@ namespace EvdaLio.LocalMethods
                     parametres["@IdProjecte"] = IdProjecte;
 
                     // Placeholder {1}, the company filter, is used in both halves, so the pinned
-                    // project must belong to the same company. UNION removes a row that both
-                    // halves return only when every column matches, and Ordre differs between the
-                    // two, so the pinned project can appear twice.
+                    // project must belong to the same company. The first half leaves the pinned
+                    // project out, so it is listed once, first.
                     string SQL = string.Format(
-                    @"SELECT Nom, UsuariResponsable AS 'Usuari Responsable', ProjecteId AS ID, 0 AS Ordre, 'N', OrigenDades  FROM prjProjectes WHERE 1=1 {0} {1} {2} {3} {4} " +
+                    @"SELECT Nom, UsuariResponsable AS 'Usuari Responsable', ProjecteId AS ID, 0 AS Ordre, 'N', OrigenDades  FROM prjProjectes WHERE ProjecteId IS NOT @IdProjecte {0} {1} {2} {3} {4} " +
                     @" UNION SELECT Nom, UsuariResponsable AS 'Usuari Responsable', ProjecteId AS ID, 3 AS Ordre, 'N', OrigenDades  FROM prjProjectes WHERE ProjecteId = @IdProjecte " +
                     @" AND Actiu = 1 {1} " +
                     @" ORDER BY Ordre DESC, Nom LIMIT 100",
@@ -614,9 +608,8 @@ namespace EvdaLio.LocalMethods
 
                     if (ProjecteId == "")
                     {
-                        // LIKE makes the name match case-insensitive for ASCII characters, and any
-                        // % or _ in the name acts as a wildcard.
-                        SQL = "SELECT * FROM prjProjectes WHERE Nom LIKE @Nom AND EmpresaId = " + EmpresaId.ToString() + " AND OrigenDades = 1;";
+                        // NOCASE makes the name match case-insensitive for ASCII characters.
+                        SQL = "SELECT * FROM prjProjectes WHERE Nom = @Nom COLLATE NOCASE AND EmpresaId = " + EmpresaId.ToString() + " AND OrigenDades = 1;";
                         DataTable dt = SelectParametritzat(cmd, SQL, new Dictionary<string, object>() { { "@Nom", Nom } });
                         if (dt != null && dt.Rows.Count > 0)
                         {
@@ -665,13 +658,13 @@ namespace EvdaLio.LocalMethods
                                         }).ToList().First();
                         }
 
+                        idProjecte = ProjecteId;
+
                         if (projecte == null)
                         {
                             long ultimIdManual = SelectUltimId(1);
 
                             CodiProjecteModif = await GenerarCodiNou(ultimIdManual);
-
-                            idProjecte = ProjecteId;
 
                             await InserirObjecteProjecte(sh, CodiProjecteModif, idProjecte, Nom, ContacteId, EmpresaId, NomContacte);
 

@@ -178,7 +178,8 @@ namespace EvdaLio.LocalMethods
 
                     DataTable dt = sh.Select(query);
 
-                    if (dt != null && dt.Rows.Count > 0)
+                    // With no active entry the aggregate still gives one row, all of it null.
+                    if (dt != null && dt.Rows.Count > 0 && !dt.Rows[0].IsNull("Codi"))
                     {
                         registre = dt.AsEnumerable().Select(row =>
                         new Registres
@@ -496,9 +497,10 @@ namespace EvdaLio.LocalMethods
                             {"TempsTotal", regOnline.TempsTotal },
                             {"DiesTotal", regOnline.DiesTotal },
                             {"CodiServidor", regOnline.Codi },
+                            {"EmpresaId", regOnline.GrupId },
                             {"Actiu", 1 },
                             {"DataTraspassat", null },
-                            {"Incidencia", null }
+                            {"Incidencia", 0 }
                         };
 
                         await sh.Insert("prjRegistres", data, false);
@@ -549,6 +551,7 @@ namespace EvdaLio.LocalMethods
                     {
                         sh.Execute("UPDATE prjRegistres SET DataTraspassat = '" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "', CodiServidor = " + item.CodiServidor.ToString() + ", Modificat = 0 WHERE Codi = " + item.Codi.ToString());
                     }
+                    res = true;
 
                     openCon.Close();
                 }

@@ -24,11 +24,10 @@ namespace EvdaLio.PreLogin
                 CheckDatabase cd = new CheckDatabase();
                 bool onLogin = true;
 
-                // The check uses "database.db", but the file is created as "database". The file
-                // the database opens depends on the SQLite_Conn setting.
+                // The file the database opens depends on the SQLite_Conn setting.
                 if (!File.Exists("database.db"))
                 {
-                    System.Data.SQLite.SQLiteConnection.CreateFile("database");
+                    System.Data.SQLite.SQLiteConnection.CreateFile("database.db");
                 }
 
                 bool logat = cd.CheckTaules();

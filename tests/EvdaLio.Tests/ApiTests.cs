@@ -14,6 +14,14 @@ namespace EvdaLio.Tests
 {
     public class ApiTests
     {
+        private static List<string> LogsLocals()
+        {
+            using SQLiteConnection conn = new SQLiteConnection(Settings.Default.SQLite_Conn);
+            using SQLiteCommand cmd = new SQLiteCommand { Connection = conn };
+            conn.Open();
+            return new SQLiteHelper(cmd).Select("SELECT Descripcio FROM logLogs").Rows.Cast<System.Data.DataRow>().Select(r => (string)r["Descripcio"]).ToList();
+        }
+
         [Fact]
         public async Task RegistreILogin_DonenTokenIUsuari_ContrasenyaErroniaRefusada()
         {
@@ -41,10 +49,12 @@ namespace EvdaLio.Tests
             string resposta = await new APICalls().GetAuth("/api/v1/grups/GetGrups", new List<KeyValuePair<string, string>> { new KeyValuePair<string, string>("UsuariId", "1") }, "token-dolent");
 
             Assert.Equal("", resposta);
-            using SQLiteConnection conn = new SQLiteConnection(Settings.Default.SQLite_Conn);
-            using SQLiteCommand cmd = new SQLiteCommand { Connection = conn };
-            conn.Open();
-            Assert.Equal(1, new SQLiteHelper(cmd).Select("SELECT * FROM logLogs WHERE Descripcio = 'Token no vàlid'").Rows.Count);
+            Assert.Equal(1, LogsLocals().Count(d => d == "Token no vàlid"));
+
+            // A refused group call answers 0, which its callers take as a failure.
+            Assert.Equal(0, await new GrupsDbSet().CrearGrup(new Grups { Nom = "Feina", TipusGrup = 1 }));
+            Assert.Equal(0, await new GrupsDbSet().ActualitzarGrup(new Grups { Codi = 1, Nom = "Feina" }));
+            Assert.Equal(0, await new UsuariDbSet().ActualitzarGrup(new Grups { Codi = 1, UsuariId = 1 }));
         }
 
         [Fact]
@@ -92,6 +102,18 @@ namespace EvdaLio.Tests
             APICalls api = new APICalls();
             string token = new CheckDatabase().CheckToken();
             Assert.True(Entorn.Esperar(() => api.GetAuth("/api/v1/home/GetLogs", null, token).Result.Contains("Error de prova " + usuari.Codi)));
+
+            // With the server out of reach the log stays in the local one.
+            Settings.Default["URL"] = "http://127.0.0.1:9";
+            try
+            {
+                new HomeDbSet().CrearLog("Inserir", "prjRegistres", 12, "Informe", "Sense servidor");
+                Assert.True(Entorn.Esperar(() => LogsLocals().Any(d => d.StartsWith("Error al crear el log!"))));
+            }
+            finally
+            {
+                Settings.Default["URL"] = Entorn.Api;
+            }
         }
 
         [Fact]

@@ -81,6 +81,14 @@ namespace EvdaLio.Tests
             Assert.NotEmpty(totals);
             Assert.All(totals, l => Assert.Equal(llista.Width - 10, l.Right));
 
+            // A task of more than a day keeps its whole days apart from the time.
+            Control<TextBox>(principal, "txtMainDescripcio").Text = "Inventari";
+            await principal.ClicarCron(DateTime.Now.AddHours(-26));
+            long llarga = (await new Cron().ComprovarTascaActiva()).Codi;
+            await principal.ClicarCron();
+            Assert.Equal(1, new RegistresDbLocal().GetRegistreById((int)llarga).DiesTotal);
+            Assert.StartsWith("02:00:0", new RegistresDbLocal().GetRegistreById((int)llarga).TempsTotal);
+
             // With a client required and none shown, the timer does not start.
             await new ConfigDbLocal().InsertOrUpdateConfig("ClientObligatori", "1");
             await principal.ClicarCron();
@@ -304,6 +312,19 @@ namespace EvdaLio.Tests
             Control<TextBox>(detall, "txtDetallDescripcio").Text = "Ahir revisat";
             Assert.True(Entorn.Esperar(() => new RegistresDbLocal().GetRegistreById((int)registre.Codi).Descripcio == "Ahir revisat"));
 
+            // A span of more than a day keeps the time past its whole days, whichever clock time
+            // is later: a new start just after the end's clock time, then an end just before the
+            // start's.
+            DateTimePicker inici = Control<DateTimePicker>(detall, "dtpDetallDataInici"), final = Control<DateTimePicker>(detall, "dtpDetallDataFinal");
+            inici.Value = final.Value.AddDays(-2).AddMinutes(1);
+            Clicar(detall, "dtpDetallDataInici_Leave");
+            Assert.True(Entorn.Esperar(() => new RegistresDbLocal().GetRegistreById((int)registre.Codi).DiesTotal == 1));
+            Assert.StartsWith("23:59:00", new RegistresDbLocal().GetRegistreById((int)registre.Codi).TempsTotal);
+            final.Value = inici.Value.AddDays(3).AddMinutes(-2);
+            Clicar(detall, "dtpDetallDataFinal_LeaveAsync");
+            Assert.True(Entorn.Esperar(() => new RegistresDbLocal().GetRegistreById((int)registre.Codi).DiesTotal == 2));
+            Assert.StartsWith("23:58:00", new RegistresDbLocal().GetRegistreById((int)registre.Codi).TempsTotal);
+
             // A new client made from the detail goes to the entry, the local list and the server.
             Clicar(detall, "btnDetallAfegirClient_Click");
             Assert.True(Control<Panel>(detall, "pnlDetallTercerCrear").Visible);
@@ -357,6 +378,11 @@ namespace EvdaLio.Tests
             Clicar(detall, "btnDetallEliminarRegistre_Click");
             Assert.True(Entorn.Esperar(() => new DescripcionsDbLocal().GetDescripcionsDataTable((int)usuari.GrupId).Rows.Count == 0));
             Clicar(detall, "btnDetallCancelarFiltre_Click");
+            // A new description with _ in it is a text of its own, not a pattern for another.
+            Crear(detall, "btnDetallAfegirDescripcio_Click", "Visita client");
+            Assert.True(Entorn.Esperar(() => new DescripcionsDbLocal().GetDescripcionsDataTable((int)usuari.GrupId).Rows.Count == 1, 8000));
+            Crear(detall, "btnDetallAfegirDescripcio_Click", "Visita_client");
+            Assert.True(Entorn.Esperar(() => new DescripcionsDbLocal().GetDescripcionsDataTable((int)usuari.GrupId).Rows.Count == 2, 8000));
 
             // A client found in the search list is renamed there; the entry shows the new name.
             Clicar(detall, "btnDetallCercarClient_Click");

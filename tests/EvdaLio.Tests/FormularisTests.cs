@@ -55,7 +55,19 @@ namespace EvdaLio.Tests
         public void SenseSessio_ObreElLogin() => Entorn.AlFilDeFinestres(async () =>
         {
             Entorn.BaseDadesNova();
-            Assert.False(new PreLogin.PreLoginApp().ComprovarUsuari());
+            // The start makes the program's database.db in its folder, and no other file.
+            string carpeta = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "evdalio-" + Guid.NewGuid().ToString("N")), treball = Environment.CurrentDirectory;
+            System.IO.Directory.CreateDirectory(carpeta);
+            Environment.CurrentDirectory = carpeta;
+            try
+            {
+                Assert.False(new PreLogin.PreLoginApp().ComprovarUsuari());
+            }
+            finally
+            {
+                Environment.CurrentDirectory = treball;
+            }
+            Assert.Equal(new[] { "database.db" }, System.IO.Directory.GetFiles(carpeta).Select(System.IO.Path.GetFileName));
             frmIniciSessio login = new frmIniciSessio();
             login.Show();
             Assert.True(Control<Panel>(login, "pnlLogin").Visible);
@@ -106,6 +118,13 @@ namespace EvdaLio.Tests
             frmAvisTreball avis = new frmAvisTreball(principal);
             avis.Show();
             Assert.Equal("frmAvisTreball", avis.Name);
+
+            // A new user has no last task to resume.
+            Entorn.AvisEsperat = true;
+            await Entorn.UsuariConnectat();
+            frmAvisTreball senseRegistres = new frmAvisTreball(principal);
+            senseRegistres.Show();
+            Assert.True(Entorn.Esperar(() => !senseRegistres.Controls.OfType<Button>().First().Enabled));
         });
 
         [Fact]
