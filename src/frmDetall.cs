@@ -256,11 +256,9 @@ namespace EvdaLio
             {
                 if (sincronitzar)
                 {
-                    // Both calls are async void, so each returns at its first await and the steps
-                    // below carry on. Their writes are therefore not ordered before the awaited
-                    // updates or before the sync.
-                    this.GuardarDescripcioAsync(tancarForm);
-                    this.GuardarDataIniciAsync(tancarForm);
+                    // Each save ends before the next, so the sync below sees what they changed.
+                    await this.GuardarDescripcioAsync(tancarForm);
+                    await this.GuardarDataIniciAsync(tancarForm);
                     await this.ActualitzarDataFinal(tancarForm);
                     await this.ActualitzarProjecte(tancarForm);
                     await this.ActualitzarContacte(tancarForm);
@@ -747,12 +745,11 @@ namespace EvdaLio
         {
             string NomPanell = txtDetallNomCrear.Text;
             string AliasPanell = txtDetallAliasCrear.Text;
-            // An empty name is refused; whitespace is accepted. The insert reads the name, alias
-            // and Tags before its first await, so clearing the fields on the next line does not
-            // change what is stored.
+            // An empty name is refused; whitespace is accepted. The insert ends before the fields
+            // are cleared and the sync runs, so the sync finds the new row.
             if (NomPanell != "")
             {
-                this.InserirActualitzarRegistre(NomPanell, AliasPanell, ModeEditarRegistre);
+                await this.InserirActualitzarRegistre(NomPanell, AliasPanell, ModeEditarRegistre);
                 this.NetejarFormulariEdicio();
                 await this._bgSyncCP.SyncClientsProjectesLocals();
             }
@@ -861,8 +858,9 @@ namespace EvdaLio
                 if (tascaActiva != null)
                 {
                     txtDetallDescripcio.Text = tascaActiva.Descripcio;
-                    // Formatting to text and parsing back drops the milliseconds of the start.
-                    dtpDetallDataInici.Value = DateTime.Parse(tascaActiva.DataInici.Value.ToString("dd-MM-yyyy HH:mm:ss"));
+                    // Formatting to text and parsing back, in the same format, drops the
+                    // milliseconds of the start.
+                    dtpDetallDataInici.Value = DateTime.ParseExact(tascaActiva.DataInici.Value.ToString("dd-MM-yyyy HH:mm:ss"), "dd-MM-yyyy HH:mm:ss", null);
                     IdProjecte = tascaActiva.ProjecteId;
                     IdContacte = tascaActiva.ContacteId;
                     Codi = (int)tascaActiva.Codi;
@@ -1330,7 +1328,7 @@ namespace EvdaLio
         }
 
         // Funcions de Guardar dades a la base de dades
-        private async void GuardarDataIniciAsync(bool tancarForm = false)
+        private async Task GuardarDataIniciAsync(bool tancarForm = false)
         {
             // DataActual is taken before any await. TempsRestant is measured from the moment of
             // the call: a call at 10:30 with a new start of 09:00 gives 1 h 30 min.
@@ -1360,7 +1358,7 @@ namespace EvdaLio
                 }
                 else
                 {
-                    await this.ActualitzarDataInici(Codi);
+                    await this.ActualitzarDataInici(Codi, tancarForm);
                 }
             }
             else
@@ -1370,7 +1368,7 @@ namespace EvdaLio
         }
 
         // Guardar  descripció
-        private async void GuardarDescripcioAsync(bool tancarForm = false)
+        private async Task GuardarDescripcioAsync(bool tancarForm = false)
         {
             try
             {
@@ -1674,8 +1672,8 @@ namespace EvdaLio
                                 if (IdContacte == idContacte)
                                 {
                                     this.NetejarContacteText();
+                                    this.NetejarProjecteText();
                                 }
-                                this.NetejarProjecteText();
                                 txtDetallFiltre.Text = "";
                                 await Alert(tClientEliminat, frmAlert.tipusNoti.Info, 3500);
                             }
@@ -1724,7 +1722,7 @@ namespace EvdaLio
         }
 
         // Insertar o actualitzar registre contacte o projecte
-        private async void InserirActualitzarRegistre(string nom, string alias, int ModeEdicio) // ModeEdicio = 0 (insertar), ModeEdicio = 1, (actualitzar)
+        private async Task InserirActualitzarRegistre(string nom, string alias, int ModeEdicio) // ModeEdicio = 0 (insertar), ModeEdicio = 1, (actualitzar)
         {
             bool guardatCorrectament = false;
 

@@ -203,12 +203,11 @@ namespace EvdaLio
             idioma = usu.NomIdioma;
             InitializeComponent();
             SetStyle((System.Windows.Forms.ControlStyles)CS_DROPSHADOW, true);
+            bgSyncCS = new BackgroundClientsServeis(usu);
             // A failure below is only logged, and the form still opens.
             try
             {
                 dbLocal.CheckTaules();
-
-                bgSyncCS = new BackgroundClientsServeis(usu);
 
                 Application.AddMessageFilter(this);
 
@@ -453,6 +452,8 @@ namespace EvdaLio
 
                 case MouseButtons.Right:
                     contextMenuStrip1.Show();
+                    // The handler is attached once, however many times the menu opens.
+                    contextMenuStrip1.ItemClicked -= new ToolStripItemClickedEventHandler(contextMenuStrip1_ItemClicked);
                     contextMenuStrip1.ItemClicked += new ToolStripItemClickedEventHandler(contextMenuStrip1_ItemClicked);
                     break;
             }
@@ -640,7 +641,7 @@ namespace EvdaLio
                     {
                         DiesFiltreCarrega += 2;
                         List<SelectRegistres> resultat2 = cron.GetMainRegistres(usu, AgrupacioId, DiesFiltreCarrega, VeureInactius);
-                        totalReg = resultat2.Count();
+                        totalReg = resultat2 != null ? resultat2.Count() : 0;
                         cops++;
                     }
 
@@ -782,6 +783,14 @@ namespace EvdaLio
             if (ppiEscalat > 96)
             {
                 this.Hide();
+                // The new window runs the timers, syncs and input filter; the hidden one stops its own.
+                timerConnectivitat.Stop();
+                timerInactiu.Stop();
+                timerMain1.Stop();
+                timerInput?.Stop();
+                bgSync.StopBackgroundWorker();
+                bgSyncCS.StopBackgroundWorker();
+                Application.RemoveMessageFilter(this);
                 frmEvdaLio frmMain = new frmEvdaLio();
                 frmMain.Closed += (s, args) => this.Close();
                 frmMain.Show();
@@ -968,7 +977,8 @@ namespace EvdaLio
 
             usu = dbLocal.GetUsuariLocal();
             panel1.SuspendLayout();
-            foreach (System.ComponentModel.Component bbk in panel1.Controls)
+            // A copy is walked: each Dispose takes its control out of panel1.Controls.
+            foreach (System.ComponentModel.Component bbk in panel1.Controls.Cast<Control>().ToList())
             {
                 bbk.Dispose();
             }
@@ -1014,7 +1024,7 @@ namespace EvdaLio
                 {
                     AfegirLabelInformacio(tSenseRegistres);
                 }
-                SelectRegistres ultimRegistre = registresLin.Last();
+                SelectRegistres ultimRegistre = registresLin.LastOrDefault();
 
                 foreach (SelectRegistres reg in registresLin)
                 {
@@ -1841,6 +1851,7 @@ namespace EvdaLio
             traduccionsDetall.OmplirNom = tOmplirNom;
             traduccionsDetall.ClientEliminat = tClientEliminat;
             traduccionsDetall.RegistreActivat = tRegistreActivat;
+            traduccionsDetall.RegistreEliminat = tRegistreEliminat;
             traduccionsDetall.ActualitzarDescripcions = tActualitzarDescripcions;
             traduccionsDetall.EditarRegistre = tEditarRegistre;
             traduccionsDetall.RegistreUtilitzant = tRegistreUtilitzant;

@@ -205,7 +205,7 @@ namespace EvdaLio
         /// a new task with discard. The total is the idle span plus the time the notice stayed
         /// open, whether or not the task is still running.
         /// </summary>
-        private async void GuardarInactivitat(int tipus)
+        private void GuardarInactivitat(int tipus)
         {
             // The button has already stopped the stopwatch, and may have stopped the task too.
             var tempsTotalInactivitat = _tempsInactivitat.Add(TimeSpan.FromMilliseconds(tempsEscollirOpcio.ElapsedMilliseconds));

@@ -149,7 +149,10 @@ namespace EvdaLio.Tests
             // The two entries of one day make a group that opens on a click, after a redraw too.
             for (int cop = 0; cop < 2; cop++)
             {
+                // A redraw lets go of every row it replaces.
+                Control[] abans = Control<Panel>(principal, "panel1").Controls.Cast<Control>().ToArray();
                 await principal.RefrescarMain();
+                Assert.All(abans, c => Assert.True(c.IsDisposed));
                 principal.Controls.Find("btnMainCountTag", true).Cast<Button>().Single(b => b.Text == "2").PerformClick();
                 // Each entry's start and end labels share one name.
                 Assert.Equal(4, principal.Controls.Find("lblDetallDataInici", true).Length);
@@ -340,6 +343,23 @@ namespace EvdaLio.Tests
 
         });
 
+        [Fact]
+        public void Detall_NouAmbTascaEnMarxaEnAngles() => Entorn.AlFilDeFinestres(async () =>
+        {
+            frmEvdaLio principal = await FinestraPrincipal();
+            // English dates put the month first; the task began on a day past the 12th.
+            new Helpers.CanviarIdioma().ChangeLanguage("en-US");
+            DateTime inici = DateTime.Today.AddDays(-DateTime.Today.Day - 3).AddHours(9);
+            Control<TextBox>(principal, "txtMainDescripcio").Text = "Auditoria";
+            await principal.ClicarCron(inici);
+
+            principal.ObrirNouDetall();
+            frmDetall detall = Obert<frmDetall>();
+            Assert.True(Entorn.Esperar(() => Control<TextBox>(detall, "txtDetallDescripcio").Text == "Auditoria"));
+            Entorn.Esperar(() => false, 500);
+            Assert.Equal(inici, Control<DateTimePicker>(detall, "dtpDetallDataInici").Value);
+        });
+
         private static frmDetall ObrirDetall(frmEvdaLio principal, Registres registre)
         {
             typeof(frmEvdaLio).GetMethod("ObrirDetall", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(principal, new object[] { registre });
@@ -383,6 +403,20 @@ namespace EvdaLio.Tests
             Assert.True(Entorn.Esperar(() => new DescripcionsDbLocal().GetDescripcionsDataTable((int)usuari.GrupId).Rows.Count == 1, 8000));
             Crear(detall, "btnDetallAfegirDescripcio_Click", "Visita_client");
             Assert.True(Entorn.Esperar(() => new DescripcionsDbLocal().GetDescripcionsDataTable((int)usuari.GrupId).Rows.Count == 2, 8000));
+
+            // Deleting another client from the list leaves the entry's project as it is.
+            await new ContactesDbLocal().InserirContacte("Serralleria Puig", (int)usuari.GrupId);
+            Clicar(detall, "btnDetallCercarClient_Click");
+            Control<TextBox>(detall, "txtDetallFiltre").Text = "Serralleria";
+            DataGridView llista = Control<DataGridView>(detall, "dgvDetallFiltre");
+            DataGridViewRow Fila() => llista.Rows.Cast<DataGridViewRow>().FirstOrDefault(r => (string)r.Cells[0].Value == "Serralleria Puig");
+            Assert.True(Entorn.Esperar(() => Fila() != null));
+            llista.CurrentCell = Fila().Cells[0];
+            Clicar(detall, "btnDetallEliminarRegistre_Click");
+            Assert.True(Entorn.Esperar(() => Fila() == null));
+            Entorn.Esperar(() => false, 1000);
+            Assert.Equal("Taulells", new RegistresDbLocal().GetRegistreById((int)registre.Codi).NomProjecte);
+            Clicar(detall, "btnDetallCancelarFiltre_Click");
 
             // A client found in the search list is renamed there; the entry shows the new name.
             Clicar(detall, "btnDetallCercarClient_Click");
