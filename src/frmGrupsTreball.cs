@@ -204,7 +204,7 @@ namespace EvdaLio
             var grups = await dbGrup.GetGrups(usu.Codi);
             // comptador is 1-based, so comptador == totalGrups marks the last row.
             int comptador = 0;
-            int totalGrups = grups.Count;
+            int totalGrups = grups != null ? grups.Count : 0;
             int numGrupsPersonals = 0;
             bool isActiu = false;
             
@@ -232,14 +232,18 @@ namespace EvdaLio
                     AfegirBotonsGrups(comptador, grup.Nom, grup.Codi, grup.TipusGrup, posicioGrups, isActiu);
 
                     // The new-group button follows the last row. With three groups the rows sit at
-                    // 0, 40 and 80, and the button at 120 + 20 = 140. If the list is empty the
-                    // loop never runs, so the button is not shown.
+                    // 0, 40 and 80, and the button at 120 + 20 = 140.
                     if (comptador == totalGrups && numGrupsPersonals < 5)
                     {
                         posicioGrups += 40;
                         AfegirBotoNouGrup(comptador, posicioGrups);
                     }
                     posicioGrups += 40;
+                }
+                // With no group yet the list is only the new-group button.
+                if (totalGrups == 0)
+                {
+                    AfegirBotoNouGrup(comptador, posicioGrups);
                 }
             }
         }
@@ -275,8 +279,10 @@ namespace EvdaLio
             // The existing main window is closed first so only one instance stays open.
             TancarFormMain("frmEvdaLio");
             this.Hide();
-            // ShowDialog blocks until the main window closes. Only then is this form closed.
-            new frmEvdaLio().ShowDialog();
+            // ShowDialog blocks until the main window closes. Only then is this form closed, and
+            // the main window released.
+            using frmEvdaLio frmMain = new frmEvdaLio();
+            frmMain.ShowDialog();
             this.Close();
         }
 
@@ -295,7 +301,11 @@ namespace EvdaLio
                 ReshowDelay = 500,
                 ShowAlways = true
             };
-            ttConvidarGrup.SetToolTip(btnConvidarGrup, btnConvidarGrup.Tag.ToString());
+            // Every personal group's invite button gets it; with no group there is none.
+            foreach (Button boto in panelSeleccioGrup.Controls.OfType<Button>().Where(b => b.Name.StartsWith("btnConvidarGrup")))
+            {
+                ttConvidarGrup.SetToolTip(boto, boto.Tag.ToString());
+            }
         }
         private void TancarFormMain(string nomFormulari)
         {

@@ -32,6 +32,8 @@ namespace EvdaLio
 
         public static string tokenGlobal { get; set; } = "";
 
+        private bool loginEnCurs = false;
+
         private string tEmailInexistent = "L'email introduït no existeix!";
         private string tEmailIncorrecte = "Format del email incorrecte!";
         private string tLoginCorrecte = "Inici de sessió correcte!";
@@ -49,6 +51,7 @@ namespace EvdaLio
             // Registers for every message the application loop dispatches, not only this form's;
             // PreFilterMessage acts only on handles listed in controlsToMove.
             Application.AddMessageFilter(this);
+            FormClosed += (s, e) => Application.RemoveMessageFilter(this);
             controlsToMove.Add(this);
             controlsToMove.Add(panelDrag);
             pnlLogin.Visible = true;
@@ -108,10 +111,16 @@ namespace EvdaLio
         //THIS ACTIONS
         private async void login()
         {
+            // A click or Enter while a run is going starts no second one.
+            if (loginEnCurs)
+            {
+                return;
+            }
+            loginEnCurs = true;
 
             try
             {
-                var validacio = new Regex(@"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,3})+)$");
+                var validacio = new Regex(@"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,})+)$");
                 if (!validacio.IsMatch(txtLoginEmail.Text))
                 {
                     throw new Exception(tEmailIncorrecte);
@@ -230,9 +239,16 @@ namespace EvdaLio
                 }
                     
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                Alert("Error! " + tLoginIncorrecte, frmAlert.tipusNoti.Error, 4000);
+                // Once the session is stored the credentials were right, so the failure itself is
+                // shown; the form comes back for another try.
+                Alert("Error! " + (new CheckDatabase().CheckToken() == "" ? tLoginIncorrecte : ex.Message), frmAlert.tipusNoti.Error, 4000);
+                Show();
+            }
+            finally
+            {
+                loginEnCurs = false;
             }
         }
 
@@ -251,7 +267,7 @@ namespace EvdaLio
 
         private async void btnLogin_Click(object sender, EventArgs e)
         {
-            // Not awaited, so each click or Enter in the password box starts a separate login run.
+            // Not awaited; a click or Enter while a login runs is ignored by login itself.
             login();
         }
 
@@ -284,7 +300,7 @@ namespace EvdaLio
             // once.
             bool error = false;
 
-            var validacio = new Regex(@"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,3})+)$");
+            var validacio = new Regex(@"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,})+)$");
             if (!validacio.IsMatch(txtRegistrarEmail.Text))
             {
                 error = true;

@@ -90,10 +90,22 @@ namespace EvdaLio
                 if (Directory.Exists(rutaFitxer))
                 {
                     // The button stays disabled while the export runs so that a second click
-                    // cannot start another export. It is re-enabled at 122 whether or not records
-                    // were found.
+                    // cannot start another export. It is re-enabled below whether or not records
+                    // were found, and when the export fails.
                     btnFiltrePrint.Enabled = false;
-                    string nomTotalRuta = await ExportarPDF(registres, rutaFitxer);
+                    string nomTotalRuta;
+                    try
+                    {
+                        nomTotalRuta = await ExportarPDF(registres, rutaFitxer);
+                    }
+                    catch (Exception ex)
+                    {
+                        // A listing that cannot be written leaves the form ready for another try.
+                        prgBarLlistat.Value = 0;
+                        btnFiltrePrint.Enabled = true;
+                        await Alert("Error! " + ex.Message, frmAlert.tipusNoti.Error, 4000);
+                        return;
+                    }
                     if (nomTotalRuta != "")
                     {
                         await Alert(tLlistatGenerat, frmAlert.tipusNoti.Success, 3000);
@@ -106,7 +118,8 @@ namespace EvdaLio
                                     // Passing a file path to explorer opens the file in its
                                     // associated application.
                                     p.StartInfo.FileName = "explorer";
-                                    nomTotalRuta = nomTotalRuta.Replace(@"\\", @"\");
+                                    // A network path keeps its leading double backslash.
+                                    nomTotalRuta = nomTotalRuta.Substring(0, 1) + nomTotalRuta.Substring(1).Replace(@"\\", @"\");
                                     // The path is quoted so that spaces in it stay part of a
                                     // single argument.
                                     p.StartInfo.Arguments = "\"" + nomTotalRuta + "\"";
@@ -258,8 +271,9 @@ namespace EvdaLio
                         reg.TempsTotal = String.Format("{0:D2} h {1:D2} m", ts.Hours, ts.Minutes);
                         total = total.Add(ts);
                     }
-                    // Dates are stored as yyyy-MM-dd text and shown as dd-MM-yy.
-                    CrearFila(DateTime.ParseExact(reg.DataDia, "yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture).ToString("dd-MM-yy"), 
+                    // Dates are stored as yyyy-MM-dd text and shown as dd-MM-yy; a missing one stays
+                    // empty.
+                    CrearFila(reg.DataDia == "" ? "" : DateTime.ParseExact(reg.DataDia, "yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture).ToString("dd-MM-yy"), 
                         reg.TotalTasca, reg.Descripcio, 
                         reg.TempsTotal, table);
 

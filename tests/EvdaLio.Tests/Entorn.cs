@@ -20,7 +20,8 @@ namespace EvdaLio.Tests
 {
     /// <summary>
     /// Points the program at a new local database and at the API stand-in (EVDALIO_API, by default
-    /// 127.0.0.1:5080), and signs a new user in the way the login form does.
+    /// 127.0.0.1:5080), and signs a new user in the way the login form does, with a personal
+    /// group unless told not to.
     /// </summary>
     internal static class Entorn
     {
@@ -35,7 +36,7 @@ namespace EvdaLio.Tests
             return fitxer;
         }
 
-        public static async Task<Usuari> UsuariConnectat()
+        public static async Task<Usuari> UsuariConnectat(bool ambGrup = true)
         {
             BaseDadesNova();
             string email = "u" + Guid.NewGuid().ToString("N").Substring(0, 10) + "@example.com";
@@ -43,6 +44,10 @@ namespace EvdaLio.Tests
             Login login = await new AuthDbSet().GetLogin(new Login { Email = email, Password = "secret123", Origen = "APP" });
             Usuari usuari = await new UsuariDbSet().GetUsuariByEmail(email, login.Token);
             new CheckDatabase().CrearToken(login.Token, login.TokenWeb, (int)usuari.Codi, email, (int)usuari.Codi, usuari.GrupId, usuari.NomIdioma, usuari.Nom);
+            if (!ambGrup)
+            {
+                return new CheckDatabase().GetUsuariLocal();
+            }
             int grupId = await new GrupsDbSet().CrearGrup(new Grups { Nom = "Prova", Descripcio = "Prova", TipusGrup = 1, Actiu = true, UsuariId = (int)usuari.Codi });
             await new UsuariDbSet().ActualitzarGrup(new Grups { Codi = grupId, UsuariId = (int)usuari.Codi });
             new RegistresDbLocal().UpdateGrupUsuari((int)usuari.Codi, grupId);

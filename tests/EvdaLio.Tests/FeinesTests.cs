@@ -18,7 +18,8 @@ namespace EvdaLio.Tests
     {
         private static string Alertes() => string.Join("|", Application.OpenForms.OfType<frmAlert>().SelectMany(a => a.Controls.OfType<Label>()).Select(l => l.Text));
 
-        private static string EmailNou() => "f" + Guid.NewGuid().ToString("N").Substring(0, 10) + "@example.com";
+        // A domain ending of four letters, as valid as one of two or three.
+        private static string EmailNou() => "f" + Guid.NewGuid().ToString("N").Substring(0, 10) + "@example.info";
 
         [Fact]
         public void RegistreILogin_DesDeLaFinestraDInici() => Entorn.AlFilDeFinestres(async () =>
@@ -478,7 +479,8 @@ namespace EvdaLio.Tests
         [Fact]
         public void Grups_CreaUnGrupPersonalIElTriaPerTreballar() => Entorn.AlFilDeFinestres(async () =>
         {
-            Usuari usuari = await Entorn.UsuariConnectat();
+            // A user with no group yet is offered the first one.
+            Usuari usuari = await Entorn.UsuariConnectat(ambGrup: false);
             frmGrupsTreball grups = new frmGrupsTreball("ca-ES");
             grups.Show();
             Panel seleccio = Control<Panel>(grups, "panelSeleccioGrup");

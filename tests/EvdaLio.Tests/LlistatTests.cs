@@ -2,10 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Threading.Tasks;
+using System.Windows.Forms;
 using EvdaLio.LocalMethods;
 using EvdaLio.Models;
 using Xunit;
+using static EvdaLio.Tests.FormularisTests;
 
 namespace EvdaLio.Tests
 {
@@ -57,6 +60,14 @@ namespace EvdaLio.Tests
             string buida = carpeta + "-buida";
             Directory.CreateDirectory(buida);
             Assert.Equal("", await llistat.ExportarPDF(null, buida));
+
+            // A folder that takes no file gives an error and leaves the print button ready.
+            llistat.Show();
+            Button imprimir = Control<Button>(llistat, "btnFiltrePrint");
+            Control<TextBox>(llistat, "txtFiltreRuta").Text = "/proc";
+            imprimir.PerformClick();
+            Assert.True(Entorn.Esperar(() => Application.OpenForms.OfType<frmAlert>().Any(a => a.Controls.OfType<Label>().Any(l => l.Text.StartsWith("Error!")))));
+            Assert.True(imprimir.Enabled);
         });
     }
 }
