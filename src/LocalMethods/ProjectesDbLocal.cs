@@ -133,9 +133,8 @@ namespace EvdaLio.LocalMethods
                                 temps = datafinal.Subtract(Data);
 
                                 // Spans longer than 23:59:59 keep only the time within the last
-                                // day. For example, a start of 1 Mar
-                                // 09:00 and an end of 3 Mar 17:30 give 08:30:00 here and 2 in the
-                                // day count.
+                                // day. For example, a start of 1 Mar 09:00 and an end of 3 Mar
+                                // 17:30 give 08:30:00 here and 2 in the day count.
                                 if (TimeSpan.Compare(temps, new TimeSpan(23, 59, 59)) == 1)
                                 {
                                     // The whole days are taken off, so a start at 18:00 with an

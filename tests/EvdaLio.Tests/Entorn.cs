@@ -36,6 +36,26 @@ namespace EvdaLio.Tests
             return fitxer;
         }
 
+        /// <summary>
+        /// Runs the step with a new empty folder as the working folder, where the program keeps its
+        /// database.db, and gives the folder back.
+        /// </summary>
+        public static string EnCarpetaNova(Action feina)
+        {
+            string carpeta = Path.Combine(Path.GetTempPath(), "evdalio-" + Guid.NewGuid().ToString("N")), treball = Environment.CurrentDirectory;
+            Directory.CreateDirectory(carpeta);
+            Environment.CurrentDirectory = carpeta;
+            try
+            {
+                feina();
+            }
+            finally
+            {
+                Environment.CurrentDirectory = treball;
+            }
+            return carpeta;
+        }
+
         public static async Task<Usuari> UsuariConnectat(bool ambGrup = true)
         {
             BaseDadesNova();

@@ -286,23 +286,16 @@ namespace EvdaLio.Tests
         {
             frmEvdaLio principal = await FinestraPrincipal();
             // The program keeps its database beside it, as database.db in the working folder.
-            string carpeta = Path.Combine(Path.GetTempPath(), "evdalio-" + Guid.NewGuid().ToString("N")), treball = Environment.CurrentDirectory;
-            Directory.CreateDirectory(carpeta);
-            File.Copy(Properties.Settings.Default.SQLite_Conn.Split(';')[0].Substring("Data Source=".Length), Path.Combine(carpeta, "database.db"));
-            Environment.CurrentDirectory = carpeta;
-            Properties.Settings.Default["SQLite_Conn"] = "Data Source=database.db;Version=3;";
-            try
+            Entorn.EnCarpetaNova(() =>
             {
+                File.Copy(Properties.Settings.Default.SQLite_Conn.Split(';')[0].Substring("Data Source=".Length), "database.db");
+                Properties.Settings.Default["SQLite_Conn"] = "Data Source=database.db;Version=3;";
                 Clicar(principal, "btnConfig_Click");
                 RespondreSi();
                 Clicar(Obert<frmConfig>(), "btnConfigEliminarBD_Click");
-                Assert.False(File.Exists(Path.Combine(carpeta, "database.db")));
+                Assert.False(File.Exists("database.db"));
                 Assert.Empty(Application.OpenForms);
-            }
-            finally
-            {
-                Environment.CurrentDirectory = treball;
-            }
+            });
         });
 
         [Fact]

@@ -56,17 +56,7 @@ namespace EvdaLio.Tests
         {
             Entorn.BaseDadesNova();
             // The start makes the program's database.db in its folder, and no other file.
-            string carpeta = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "evdalio-" + Guid.NewGuid().ToString("N")), treball = Environment.CurrentDirectory;
-            System.IO.Directory.CreateDirectory(carpeta);
-            Environment.CurrentDirectory = carpeta;
-            try
-            {
-                Assert.False(new PreLogin.PreLoginApp().ComprovarUsuari());
-            }
-            finally
-            {
-                Environment.CurrentDirectory = treball;
-            }
+            string carpeta = Entorn.EnCarpetaNova(() => Assert.False(new PreLogin.PreLoginApp().ComprovarUsuari()));
             Assert.Equal(new[] { "database.db" }, System.IO.Directory.GetFiles(carpeta).Select(System.IO.Path.GetFileName));
             frmIniciSessio login = new frmIniciSessio();
             login.Show();
