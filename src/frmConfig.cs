@@ -671,9 +671,9 @@ namespace EvdaLio
                     this.cmbConfigIdioma.SelectedIndex = index_idioma;
 
 
-                    // Name editing is offered only when TipusGrup is 1.
+                    // Name editing is offered only for a personal group.
                     infoGrup = await grupDbSet.GetGrup(usuari.GrupId);
-                    if (infoGrup.TipusGrup != 1)
+                    if (infoGrup.TipusGrup != (int)GrupsEnum.GrupPersonal)
                     {
                         this.btnConfigEditarNomGrup.Visible = false;
                         this.btnConfigConfirmarNom.Visible = false;

@@ -210,8 +210,8 @@ namespace EvdaLio
             
             if (grups != null)
             {
-                // Only groups with TipusGrup 1 count toward the limit of five personal groups.
-                numGrupsPersonals = grups.Where(g => g.TipusGrup == 1).Count();
+                // Only personal groups count toward the limit of five.
+                numGrupsPersonals = grups.Where(g => g.TipusGrup == (int)GrupsEnum.GrupPersonal).Count();
                 
                 int posicioGrups = 0;
 
@@ -255,7 +255,7 @@ namespace EvdaLio
             // An empty name falls back to the user's name.
             nouGrup.Nom = NomGrup == "" ? usu.Nom : NomGrup;
             nouGrup.Descripcio = usu.Nom;
-            nouGrup.TipusGrup = 1;
+            nouGrup.TipusGrup = (int)GrupsEnum.GrupPersonal;
             nouGrup.UsuariId = (int)usu.Codi;
             grupId = await dbGrup.CrearGrup(nouGrup);
             nouGrup.Codi = grupId;
@@ -343,12 +343,12 @@ namespace EvdaLio
             btnGrup.FlatStyle = FlatStyle.Flat;
             // Personal rows are 30 px narrower to leave room for the 24 px invite button and its 5
             // px gap.
-            btnGrup.Width = tipusGrup == 1 ? panelSeleccioGrup.Width - 40 : panelSeleccioGrup.Width - 10;
+            btnGrup.Width = tipusGrup == (int)GrupsEnum.GrupPersonal ? panelSeleccioGrup.Width - 40 : panelSeleccioGrup.Width - 10;
             btnGrup.Height = 35;
             btnGrup.Location = new System.Drawing.Point(this.panelSeleccioGrup.Location.X + 5, posicioGrups);
             btnGrup.FlatAppearance.BorderSize = 0;
             btnGrup.Name = "btnGrup" + comptador;
-            btnGrup.Text = tipusGrup != 1 ? nomGrup : nomGrup + " (Personal)";
+            btnGrup.Text = tipusGrup != (int)GrupsEnum.GrupPersonal ? nomGrup : nomGrup + " (Personal)";
             btnGrup.Font = new System.Drawing.Font("Segoe UI", 9.0F, FontStyle.Bold, GraphicsUnit.Point);
             btnGrup.TabStop = false;
             btnGrup.BackColor = System.Drawing.Color.LightGray;
@@ -376,7 +376,7 @@ namespace EvdaLio
 
             this.panelSeleccioGrup.Controls.Add(btnGrup);
             // The invite button is added only for personal groups.
-            if (tipusGrup == 1)
+            if (tipusGrup == (int)GrupsEnum.GrupPersonal)
             {
                 this.panelSeleccioGrup.Controls.Add(btnConvidarGrup);
             }

@@ -183,9 +183,9 @@ namespace EvdaLio
                         // personal group either, the menu opens unchanged.
                         if(grupsEmpresa.Where(g => g.TipusGrup == (int)GrupsEnum.GrupTreball).Count() == 0)
                         {
-                            if (grupsUsuarisAssociat.Where(x => (int)x.TipusGrup == (int)GrupsEnum.GrupPersonal).Count() > 0)
+                            if (grupsUsuarisAssociat.Where(x => x.TipusGrup == (int)GrupsEnum.GrupPersonal).Count() > 0)
                             {
-                                int grupId = grupsUsuarisAssociat.Where(y => (int)y.TipusGrup == (int)GrupsEnum.GrupPersonal).First().Codi;
+                                int grupId = grupsUsuarisAssociat.Where(y => y.TipusGrup == (int)GrupsEnum.GrupPersonal).First().Codi;
                                 Grups grupPerActualitzar = new Grups();
                                 grupPerActualitzar.Codi = grupId;
                                 grupPerActualitzar.UsuariId = (int)usuariInfo.Codi;
@@ -213,7 +213,7 @@ namespace EvdaLio
                         Grups grupUsuari = new Grups();
                         grupUsuari.Nom = usuariInfo.Nom;
                         grupUsuari.Descripcio = usuariInfo.Nom;
-                        grupUsuari.TipusGrup = 1;
+                        grupUsuari.TipusGrup = (int)GrupsEnum.GrupPersonal;
                         grupUsuari.Actiu = true;
                         grupUsuari.UsuariId = (int)usuariInfo.Codi;
 
