@@ -1757,17 +1757,17 @@ namespace EvdaLio
 
             if (lblDetallPanellCrear.Tag.ToString() == "1")
             {
-                string idPrj = "0";
+                string idClientProjecte = "0";
                 // "0" means the project has no client.
                 if (txtDetallCrearProjecte.Tag != null)
                 {
-                    idPrj = txtDetallCrearProjecte.Tag.ToString();
+                    idClientProjecte = txtDetallCrearProjecte.Tag.ToString();
                 }
                 string IdProjecteNou = "0";
 
                 if (ModeEdicio == 0)
                 {
-                    IdProjecteNou = await dbProjectesLocal.InserirProjecte(nom, idPrj, txtDetallClient.Text, (int)usu.GrupId);
+                    IdProjecteNou = await dbProjectesLocal.InserirProjecte(nom, idClientProjecte, txtDetallClient.Text, (int)usu.GrupId);
                 }
                 else
                 {

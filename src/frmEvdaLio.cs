@@ -408,10 +408,10 @@ namespace EvdaLio
             bool frmConfigActiu = false;
             frmConfig config = new frmConfig(bgSync, idioma);
 
-            List<Form> openForms1 = new List<Form>();
+            List<Form> openForms = new List<Form>();
             foreach (Form form in Application.OpenForms)
-                openForms1.Add(form);
-            foreach (Form form in openForms1)
+                openForms.Add(form);
+            foreach (Form form in openForms)
             {
                 //Check if form is of the type you are after
                 if (form.Name == "frmConfig")
@@ -484,14 +484,14 @@ namespace EvdaLio
         private async Task btnMainCronTag_ActualitzarCron(object sender, EventArgs e, string dades)
         {
             Cron cron = new Cron();
-            string[] datesInicialitzar = new string[1] { "" };
-            datesInicialitzar = dades.Split(new string[] { "*&*" }, StringSplitOptions.None);
-            string NovaDescripcio = datesInicialitzar[0];
-            string IdProjecte = datesInicialitzar[1];
-            string IdContacte = datesInicialitzar[2];
-            string NomContacte = datesInicialitzar[3];
-            string NomProjecte = datesInicialitzar[4];
-            string EmpresaId = datesInicialitzar[5];
+            string[] dadesInicialitzar = new string[1] { "" };
+            dadesInicialitzar = dades.Split(new string[] { "*&*" }, StringSplitOptions.None);
+            string NovaDescripcio = dadesInicialitzar[0];
+            string IdProjecte = dadesInicialitzar[1];
+            string IdContacte = dadesInicialitzar[2];
+            string NomContacte = dadesInicialitzar[3];
+            string NomProjecte = dadesInicialitzar[4];
+            string EmpresaId = dadesInicialitzar[5];
 
             Registres RegActiu = await cron.ComprovarTascaActiva(9999);
             if (RegActiu != null)
@@ -729,10 +729,10 @@ namespace EvdaLio
 
             #region Moviment altres forms
 
-            List<Form> openForms1 = new List<Form>();
+            List<Form> openForms = new List<Form>();
             foreach (Form form in Application.OpenForms)
-                openForms1.Add(form);
-            foreach (Form form in openForms1)
+                openForms.Add(form);
+            foreach (Form form in openForms)
             {
                 if (form.Name == "frmDetall")
                 {
@@ -978,9 +978,9 @@ namespace EvdaLio
             usu = dbLocal.GetUsuariLocal();
             panel1.SuspendLayout();
             // A copy is walked: each Dispose takes its control out of panel1.Controls.
-            foreach (System.ComponentModel.Component bbk in panel1.Controls.Cast<Control>().ToList())
+            foreach (System.ComponentModel.Component control in panel1.Controls.Cast<Control>().ToList())
             {
-                bbk.Dispose();
+                control.Dispose();
             }
 
             panel1.Controls.Clear();
@@ -1146,10 +1146,10 @@ namespace EvdaLio
         {
             // OpenForms is copied before the loop because closing a form removes it from
             // Application.OpenForms, and changing a collection while enumerating it throws.
-            List<Form> openForms1 = new List<Form>();
+            List<Form> openForms = new List<Form>();
             foreach (Form form in Application.OpenForms)
-                openForms1.Add(form);
-            foreach (Form form in openForms1)
+                openForms.Add(form);
+            foreach (Form form in openForms)
             {
                 //Check if form is of the type you are after
                 if (form.Name == nomFormulari)
@@ -1351,8 +1351,8 @@ namespace EvdaLio
 
             // The panel is scaled by the current auto-scale width over the DPI read in
             // LoadDpiPantalla, for example 144 / 96 = 1.5.
-            float num = (this.CurrentAutoScaleDimensions.Width / ppiEscalat);
-            this.pnlMainDataTag.Scale(new SizeF(num, num));
+            float escala = (this.CurrentAutoScaleDimensions.Width / ppiEscalat);
+            this.pnlMainDataTag.Scale(new SizeF(escala, escala));
 
             this.pnlMainDataTag.ResumeLayout(false);
             this.pnlMainDataTag.PerformLayout();
@@ -1608,8 +1608,8 @@ namespace EvdaLio
 
             typeof(System.Windows.Forms.Panel).InvokeMember("DoubleBuffered",
             BindingFlags.SetProperty | BindingFlags.Instance | BindingFlags.NonPublic, null, pnlMainTag, new object[] { true });
-            float num = (this.CurrentAutoScaleDimensions.Width / ppiEscalat);
-            this.pnlMainTag.Scale(new SizeF(num, num));
+            float escala = (this.CurrentAutoScaleDimensions.Width / ppiEscalat);
+            this.pnlMainTag.Scale(new SizeF(escala, escala));
 
             this.pnlMainTag.ResumeLayout(false);
             this.pnlMainTag.PerformLayout();
@@ -1742,8 +1742,8 @@ namespace EvdaLio
             this.lblDetallCronTag.Size = new System.Drawing.Size(57, 10);
             this.lblDetallCronTag.Text = nouRegistre.TotalTasca;
 
-            float num = this.CurrentAutoScaleDimensions.Width / ppiEscalat;
-            this.pnlDetallTag.Scale(new SizeF(num, num));
+            float escala = this.CurrentAutoScaleDimensions.Width / ppiEscalat;
+            this.pnlDetallTag.Scale(new SizeF(escala, escala));
 
             this.pnlDetallTag.ResumeLayout(false);
             this.pnlDetallTag.PerformLayout();
@@ -1996,10 +1996,10 @@ namespace EvdaLio
                         {
                             //Comprovar si ya hi ha un formulari obert al detall
                             bool frmDetallObert = false;
-                            List<Form> openForms1 = new List<Form>();
+                            List<Form> openForms = new List<Form>();
                             foreach (Form form in Application.OpenForms)
-                                openForms1.Add(form);
-                            foreach (Form form in openForms1)
+                                openForms.Add(form);
+                            foreach (Form form in openForms)
                             {
                                 //Check if form is of the type you are after
                                 if (form.Name == "frmInactivitat")
@@ -2050,10 +2050,10 @@ namespace EvdaLio
                 if (reg == null)
                 {
                     bool frmAvisTreballObert = false;
-                    List<Form> openForms1 = new List<Form>();
+                    List<Form> openForms = new List<Form>();
                     foreach (Form form in Application.OpenForms)
-                        openForms1.Add(form);
-                    foreach (Form form in openForms1)
+                        openForms.Add(form);
+                    foreach (Form form in openForms)
                     {
                         //Check if form is of the type you are after
                         if (form.Name == "frmAvisTreball")
@@ -2187,10 +2187,10 @@ namespace EvdaLio
         {
             #region Obrir FrmDetall FistToDo
 
-            List<Form> openForms1 = new List<Form>();
+            List<Form> openForms = new List<Form>();
             foreach (Form form in Application.OpenForms)
-                openForms1.Add(form);
-            foreach (Form form in openForms1)
+                openForms.Add(form);
+            foreach (Form form in openForms)
             {
                 //Check if form is of the type you are after
                 if (form.Name == "frmDetall")

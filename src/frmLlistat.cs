@@ -323,64 +323,64 @@ namespace EvdaLio
             try
             {
                 string sCap = "";
-                Cell cell = new Cell(1, 1)
+                Cell cellData = new Cell(1, 1)
                 .SetBackgroundColor(ColorConstants.GRAY)
                 .SetTextAlignment(TextAlignment.CENTER);
                 sCap = await traduccions.GetTraduccioAsync(System.Threading.Thread.CurrentThread.CurrentUICulture.Name, "LlistatRegistresData");
-                Cell cap1 = cell.Add(new Paragraph(sCap));
+                Cell capData = cellData.Add(new Paragraph(sCap));
 
-                Cell cell3 = new Cell(1, 1)
+                Cell cellDescripcio = new Cell(1, 1)
                 .SetBackgroundColor(ColorConstants.GRAY)
                 .SetTextAlignment(TextAlignment.CENTER);
                 sCap = await traduccions.GetTraduccioAsync(System.Threading.Thread.CurrentThread.CurrentUICulture.Name, "LlistatRegistresDescripcio");
-                Cell cap3 = cell3.Add(new Paragraph(sCap));
-                Cell cell4 = new Cell(1, 1)
+                Cell capDescripcio = cellDescripcio.Add(new Paragraph(sCap));
+                Cell cellTemps = new Cell(1, 1)
                  .SetBackgroundColor(ColorConstants.GRAY)
                 .SetTextAlignment(TextAlignment.CENTER);
                 sCap = await traduccions.GetTraduccioAsync(System.Threading.Thread.CurrentThread.CurrentUICulture.Name, "LlistatRegistresTemps");
-                Cell cap4 = cell4.Add(new Paragraph(sCap));
+                Cell capTemps = cellTemps.Add(new Paragraph(sCap));
 
-                table.AddCell(cap1);
-                table.AddCell(cap3);
-                table.AddCell(cap4);
+                table.AddCell(capData);
+                table.AddCell(capDescripcio);
+                table.AddCell(capTemps);
             }
             catch (Exception) { }
         }
 
         private void CrearFila(string data, string nomUsuari, string descripcio, string temps, Table table)
         {
-            Cell cell = new Cell(1, 1)
+            Cell cellData = new Cell(1, 1)
                    .SetTextAlignment(TextAlignment.CENTER)
                     .Add(new Paragraph(data)).SetFontSize(10);
-            Cell cell2 = new Cell(1, 1)
+            Cell cellDescripcio = new Cell(1, 1)
                   .SetTextAlignment(TextAlignment.LEFT)
                   .Add(new Paragraph(descripcio)).SetFontSize(10);
-            Cell cell3 = new Cell(1, 1)
+            Cell cellTemps = new Cell(1, 1)
                    .SetTextAlignment(TextAlignment.CENTER)
                     .Add(new Paragraph(temps)).SetFontSize(10);
-            table.AddCell(cell);
-            table.AddCell(cell2);
-            table.AddCell(cell3);
+            table.AddCell(cellData);
+            table.AddCell(cellDescripcio);
+            table.AddCell(cellTemps);
         }
 
         private void CrearTotal(TimeSpan tempsTotal, Table table)
         {
             // "TOTAL" spans the first two columns, and the time goes in the third.
-            Cell cell = new Cell(1, 2)
+            Cell cellTotal = new Cell(1, 2)
                 .SetTextAlignment(TextAlignment.LEFT)
                   .Add(new Paragraph("TOTAL"))
                 .SetPaddingLeft(20)
                 .SetPaddingBottom(5)
                 .SetPaddingTop(5);
 
-            Cell cell4 = new Cell(1, 1)
+            Cell cellTemps = new Cell(1, 1)
                    .SetTextAlignment(TextAlignment.CENTER)
                     .Add(new Paragraph(string.Format("{0:#,##0} h {1:mm} min", Math.Truncate(tempsTotal.TotalHours), tempsTotal)))
                     .SetPaddingBottom(5)
                     .SetPaddingTop(5);
 
-            table.AddCell(cell);
-            table.AddCell(cell4);
+            table.AddCell(cellTotal);
+            table.AddCell(cellTemps);
         }
 
         private void CrearLiniaEspai(Table table)

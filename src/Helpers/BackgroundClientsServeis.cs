@@ -186,27 +186,27 @@ namespace EvdaLio.Helpers
         {
             if (descripcionsNuvol != null && descripcionsLocal != null)
             {
-                foreach (var pNuvol in descripcionsNuvol)
+                foreach (var dNuvol in descripcionsNuvol)
                 {
                     // Matching is by text only, and the online DescripcioId is reused locally.
-                    if (!descripcionsLocal.Any(x => x.Descripcio == pNuvol.Descripcio))
-                        await descripcionsDbLocal.InserirDescripcioLocal(pNuvol.GrupId, pNuvol.Descripcio, pNuvol.DescripcioId);
+                    if (!descripcionsLocal.Any(x => x.Descripcio == dNuvol.Descripcio))
+                        await descripcionsDbLocal.InserirDescripcioLocal(dNuvol.GrupId, dNuvol.Descripcio, dNuvol.DescripcioId);
                 }
 
-                foreach (var pLocal in descripcionsLocal)
+                foreach (var dLocal in descripcionsLocal)
                 {
                     // As with projects, a local description is pushed only if both its text and
                     // its DescripcioId are absent online.
-                    if (!descripcionsNuvol.Any(x => x.Descripcio == pLocal.Descripcio) && !descripcionsNuvol.Any(y => y.DescripcioId == pLocal.DescripcioId))
+                    if (!descripcionsNuvol.Any(x => x.Descripcio == dLocal.Descripcio) && !descripcionsNuvol.Any(y => y.DescripcioId == dLocal.DescripcioId))
                     {
-                        RegDescripcions p = new RegDescripcions();
-                        p.Descripcio = pLocal.Descripcio;
-                        p.GrupId = pLocal.GrupId;
-                        p.DescripcioId = pLocal.DescripcioId;
-                        p.OrigenDades = pLocal.OrigenDades;
-                        p.Actiu = pLocal.Actiu;
+                        RegDescripcions d = new RegDescripcions();
+                        d.Descripcio = dLocal.Descripcio;
+                        d.GrupId = dLocal.GrupId;
+                        d.DescripcioId = dLocal.DescripcioId;
+                        d.OrigenDades = dLocal.OrigenDades;
+                        d.Actiu = dLocal.Actiu;
 
-                        await descripcionsDbOnline.InserirDescripcio(p);
+                        await descripcionsDbOnline.InserirDescripcio(d);
                     }
                 }
             }

@@ -401,10 +401,10 @@ namespace EvdaLio.LocalMethods
             {
                 // SelectUltimId returns 0 when no row has this origin, which is what sends the
                 // code to the fixed start of 1000.
-                var ita = SelectUltimId(0);
-                if (ita != 0)
+                var ultimCodi = SelectUltimId(0);
+                if (ultimCodi != 0)
                 {
-                    CodiContacteModif = ((ita * 1000) + " ");
+                    CodiContacteModif = ((ultimCodi * 1000) + " ");
                 }
                 else
                 {

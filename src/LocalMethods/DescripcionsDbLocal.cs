@@ -101,14 +101,14 @@ namespace EvdaLio.LocalMethods
 
                 SQLiteHelper sh = new SQLiteHelper(cmd);
 
-                string avisNom = "";
+                string whereNom = "";
                 string whereEmpresaId = "";
                 string wActiu = "";
 
                 if (Nom != "")
                 {
                     // Only quotes are escaped, so % and _ in Nom still act as LIKE wildcards.
-                    avisNom = " AND Descripcio LIKE '%" + Esc(Nom) + "%'";
+                    whereNom = " AND Descripcio LIKE '%" + Esc(Nom) + "%'";
                 }
                 whereEmpresaId = " AND EmpresaId = '" + GrupId + "'";
                 wActiu = " AND Actiu = 1 ";
@@ -117,7 +117,7 @@ namespace EvdaLio.LocalMethods
                     + " FROM prjDescripcions "
                     + " WHERE 1=1 {0} {1} {2} "
                     + " ORDER BY Descripcio "
-                    + " LIMIT 100", whereEmpresaId, wActiu, avisNom);
+                    + " LIMIT 100", whereEmpresaId, wActiu, whereNom);
 
                 dt = sh.Select(command);
 
@@ -289,10 +289,10 @@ namespace EvdaLio.LocalMethods
                 resultat = (ultimIdManual + 1).ToString();
             }
             else {
-                long longRes = SelectUltimId(0);
-                if (longRes != 0)
+                long ultimCodi = SelectUltimId(0);
+                if (ultimCodi != 0)
                 {
-                    resultat = (longRes * 1000).ToString();
+                    resultat = (ultimCodi * 1000).ToString();
                 }
                 else
                 {

@@ -678,11 +678,11 @@ namespace EvdaLio.LocalMethods
             return idProjecte;
         }
         /// <summary>
-        /// The project is looked up by the ContacteId argument matched against ProjecteId. The
-        /// rename is applied by ProjecteId, not by Codi, so every row with that id is renamed.
+        /// The project is looked up by its ProjecteId. The rename is applied by ProjecteId, not by
+        /// Codi, so every row with that id is renamed.
         /// Returns "0" when nothing matched.
         /// </summary>
-        public async Task<string> EditarProjecte(string Nom, string ContacteId, string NomContacte, int EmpresaId)
+        public async Task<string> EditarProjecte(string Nom, string ProjecteId, string NomContacte, int EmpresaId)
         {
 
             string idProjecte = "0";
@@ -696,9 +696,9 @@ namespace EvdaLio.LocalMethods
 
                     Projecte projecte = null;
                     SQLiteHelper sh = new SQLiteHelper(cmd);
-                    string SQL = "SELECT * FROM prjProjectes WHERE ProjecteId LIKE @ContacteId AND EmpresaId = " + EmpresaId.ToString() + ";";
+                    string SQL = "SELECT * FROM prjProjectes WHERE ProjecteId LIKE @ProjecteId AND EmpresaId = " + EmpresaId.ToString() + ";";
 
-                    DataTable dt = SelectParametritzat(cmd, SQL, new Dictionary<string, object>() { { "@ContacteId", ContacteId } });
+                    DataTable dt = SelectParametritzat(cmd, SQL, new Dictionary<string, object>() { { "@ProjecteId", ProjecteId } });
                     if (dt != null && dt.Rows.Count > 0)
                     {
                         projecte = (from DataRow row in dt.AsEnumerable()

@@ -24,7 +24,7 @@ namespace EvdaLio.PreLogin
             conn.Open();
             
             // Stays true unless a table is still missing after the creation steps.
-            bool reiniciar = true;
+            bool taulesCreades = true;
 
             SQLiteHelper sh = new SQLiteHelper(command);
 
@@ -177,12 +177,12 @@ namespace EvdaLio.PreLogin
             // table missing makes this method return false.
             if (!sh.TableExists("cfgTokens") || !sh.TableExists("prjRegistres") || !sh.TableExists("mesContactes") || !sh.TableExists("prjProjectes") || !sh.TableExists("cfgConfig") || !sh.TableExists("prjInactivitat") || !sh.TableExists("logLogs") || !sh.TableExists("prjDescripcions"))
             {
-                reiniciar = false;
+                taulesCreades = false;
             }
 
             conn.Close();
 
-            return reiniciar;
+            return taulesCreades;
         }
 
         /// <summary>

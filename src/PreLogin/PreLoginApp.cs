@@ -30,9 +30,9 @@ namespace EvdaLio.PreLogin
                     System.Data.SQLite.SQLiteConnection.CreateFile("database.db");
                 }
 
-                bool logat = cd.CheckTaules();
+                bool taulesCreades = cd.CheckTaules();
                 // False means the schema could not be set up, and this is reported as an error.
-                if (logat == true)
+                if (taulesCreades == true)
                 {
                     string token = cd.CheckToken();
                     if (token != "")
