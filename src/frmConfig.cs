@@ -641,8 +641,7 @@ namespace EvdaLio
                     this.txtConfigNomGrup.Text = user.NomGrup;
 
                     IdiomesDbSet idi = new();
-                    List<Idiomes> lstIdiomes = new();
-                    lstIdiomes = await idi.GetIdiomes();
+                    List<Idiomes> lstIdiomes = await idi.GetIdiomes();
 
                     List<ComboboxList> lst = new List<ComboboxList>();
 

@@ -203,7 +203,7 @@ namespace EvdaLio
             // The Tags hold the last saved date as text. The Leave and ValueChanged handlers
             // compare against them before saving.
             dtpDetallDataInici.Tag = dtpDetallDataInici.Value.ToString();
-            dtpDetallDataFinal.Tag = (dtpDetallDataFinal.Value.ToString() != null) ? dtpDetallDataFinal.Value.ToString() : "";
+            dtpDetallDataFinal.Tag = dtpDetallDataFinal.Value.ToString();
 
             // Cleared only after InserirDadesDetall has filled the controls. The TextChanged and
             // ValueChanged events raised while loading then save nothing.
@@ -830,7 +830,7 @@ namespace EvdaLio
         {
             // Panels shown or hidden directly (create panel, "4" mode) do not change EstatInicial.
             // It stays true while the create panel is up.
-            EstatInicial = (!EstatInicial) ? EstatInicial = true : EstatInicial = false;
+            EstatInicial = !EstatInicial;
 
             if (EstatInicial == true)
             {

@@ -484,8 +484,7 @@ namespace EvdaLio
         private async Task btnMainCronTag_ActualitzarCron(object sender, EventArgs e, string dades)
         {
             Cron cron = new Cron();
-            string[] dadesInicialitzar = new string[1] { "" };
-            dadesInicialitzar = dades.Split(new string[] { "*&*" }, StringSplitOptions.None);
+            string[] dadesInicialitzar = dades.Split(new string[] { "*&*" }, StringSplitOptions.None);
             string NovaDescripcio = dadesInicialitzar[0];
             string IdProjecte = dadesInicialitzar[1];
             string IdContacte = dadesInicialitzar[2];
@@ -500,15 +499,15 @@ namespace EvdaLio
 
                 // A running task is only restarted when project, contact or description differ.
                 // Clicking the row of the task already running changes nothing.
-                if (RegActiu.ProjecteId != IdProjecte.ToString() || RegActiu.ContacteId != IdContacte.ToString() || RegActiu.Descripcio != NovaDescripcio)
+                if (RegActiu.ProjecteId != IdProjecte || RegActiu.ContacteId != IdContacte || RegActiu.Descripcio != NovaDescripcio)
                 {
-                    await ActualitzarCron(RegActiu.ProjecteId, RegActiu.ContacteId, RegActiu.Descripcio, IdProjecte.ToString(), IdContacte.ToString(), NovaDescripcio);
+                    await ActualitzarCron(RegActiu.ProjecteId, RegActiu.ContacteId, RegActiu.Descripcio, IdProjecte, IdContacte, NovaDescripcio);
 
                     Registres reg = new Registres();
                     reg.Codi = 0;
                     reg.Descripcio = NovaDescripcio;
-                    reg.ProjecteId = IdProjecte.ToString();
-                    reg.ContacteId = IdContacte.ToString();
+                    reg.ProjecteId = IdProjecte;
+                    reg.ContacteId = IdContacte;
                     reg.DataInici = dataIniciCron;
                     reg.NomProjecte = NomProjecte;
                     reg.NomContacte = NomContacte;
@@ -519,16 +518,16 @@ namespace EvdaLio
             {
                 // With no running task, this starts one from the row's values. Convert.ToInt64
                 // throws if the company id part is empty or not numeric.
-                await ClicarCronTasca(NovaDescripcio, IdProjecte.ToString(), IdContacte.ToString(), Convert.ToInt64(EmpresaId), dataIniciCron, NomProjecte, NomContacte);
+                await ClicarCronTasca(NovaDescripcio, IdProjecte, IdContacte, Convert.ToInt64(EmpresaId), dataIniciCron, NomProjecte, NomContacte);
             }
             txtMainDescripcio.Text = NovaDescripcio;
-            await ActualitzarContacteLabel(NomContacte, IdContacte.ToString());
+            await ActualitzarContacteLabel(NomContacte, IdContacte);
 
             if (config.GetConfigOpcio("Camp_Prioritari").Valor == "Projecte")
             {
                 NomProjecte = IdProjecte + " - " + NomProjecte;
             }
-            await ActualitzarProjecteLabel(NomProjecte, IdProjecte.ToString());
+            await ActualitzarProjecteLabel(NomProjecte, IdProjecte);
         }
 
         /// <summary>
@@ -811,7 +810,7 @@ namespace EvdaLio
 
         private async Task ToggleEstatCron()
         {
-            cronReady = cronReady ? cronReady = false : cronReady = true;
+            cronReady = !cronReady;
         }
 
         /// <summary>
@@ -831,7 +830,6 @@ namespace EvdaLio
             List<Config> Config = config.GetConfig();
 
             AgrupacioId = int.Parse(Config.Where(c => c.Nom == "Agrupacio").First().Valor);
-            AgrupacioId = AgrupacioId == 0 ? AgrupacioId = 0 : AgrupacioId = Convert.ToInt32(Config.Where(c => c.Nom == "Agrupacio").First().Valor);
 
             // A missing "TempsInactiu" is stored with the current default of 20 minutes. An
             // existing one replaces MinutsInactivitat.
@@ -869,8 +867,8 @@ namespace EvdaLio
 
                 btnMainCron.BackgroundImage = global::EvdaLio.Properties.Resources.stopCronColor;
                 txtMainDescripcio.Text = regActiu.Descripcio;
-                string nomProjecte = regActiu.NomProjecte != null ? regActiu.NomProjecte.ToString() : "";
-                string nomContacte = regActiu.NomContacte != null ? regActiu.NomContacte.ToString() : "";
+                string nomProjecte = regActiu.NomProjecte != null ? regActiu.NomProjecte : "";
+                string nomContacte = regActiu.NomContacte != null ? regActiu.NomContacte : "";
 
                 await ActualitzarContacteLabel(nomContacte, regActiu.ContacteId.ToString());
                 await ActualitzarProjecteLabel(nomProjecte, regActiu.ProjecteId.ToString());
@@ -913,8 +911,8 @@ namespace EvdaLio
                 // After the toggle, cronReady true means start and false means stop.
                 await ToggleEstatCron();
 
-                String projectesId = lblMainProjecte.Tag.ToString() != null ? lblMainProjecte.Tag.ToString() : "0";
-                String contactesId = lblMainContacte.Tag.ToString() != null ? lblMainContacte.Tag.ToString() : "0";
+                String projectesId = lblMainProjecte.Tag.ToString();
+                String contactesId = lblMainContacte.Tag.ToString();
                 String descripcio = txtMainDescripcio.Text;
                 // "*&*" is the field separator of the row button data, so it is replaced here to
                 // keep the split at six parts.
@@ -962,12 +960,7 @@ namespace EvdaLio
         /// </summary>
         public async Task<int> RefrescarMain(bool resetDiesCarrega = true, bool sumarDies = false)
         {
-            string projecte = "0";
-            string contacte = "0";
-            string nomContacte = "";
-            string nomProjecte = "";
             string comptadorDetall = "";
-            string dataDia = "";
             string DataInici = "";
             string DataFinal = "";
             string totalDia = "";
@@ -1037,15 +1030,15 @@ namespace EvdaLio
                         Codi = reg.Codi,
                         GrupId = reg.EmpresaId,
                         Descripcio = reg.Descripcio,
-                        ProjecteId = reg.ProjecteId != "0" ? projecte = reg.ProjecteId : projecte = "0",
-                        ContacteId = reg.ContacteId != "0" ? contacte = reg.ContacteId : contacte = "0",
-                        NomProjecte = reg.NomProjecte != "" ? nomProjecte = reg.NomProjecte : nomProjecte = "",
-                        NomContacte = reg.NomContacte != "" ? nomContacte = reg.NomContacte : nomContacte = "",
-                        DataDia = reg.DataDia != null ? dataDia = reg.DataDia : dataDia = "",
+                        ProjecteId = reg.ProjecteId,
+                        ContacteId = reg.ContacteId,
+                        NomProjecte = reg.NomProjecte,
+                        NomContacte = reg.NomContacte,
+                        DataDia = reg.DataDia != null ? reg.DataDia : "",
                         DataInici = DateTime.Parse(DataInici),
                         DiesTotal = reg.DiesTotal,
-                        DataTraspassat = reg.DataTraspassat != null ? reg.DataTraspassat : null,
-                        Actiu = reg.Actiu == 1 ? true : false
+                        DataTraspassat = reg.DataTraspassat,
+                        Actiu = reg.Actiu == 1
                     };
                     if (DataFinal != "")
                     {
@@ -1478,7 +1471,7 @@ namespace EvdaLio
 
             this.lblMainProjectTag.AutoSize = true;
             this.lblMainProjectTag.AutoEllipsis = true;
-            this.lblMainProjectTag.Font = new Font("Segoe UI", (float)tamanyFontDefecte * (int)Math.Round(this.AutoScaleFactor.Width), (FontStyle.Regular), GraphicsUnit.Point);
+            this.lblMainProjectTag.Font = new Font("Segoe UI", tamanyFontDefecte * (int)Math.Round(this.AutoScaleFactor.Width), (FontStyle.Regular), GraphicsUnit.Point);
             this.lblMainProjectTag.Location = new Point(this.lblMainClientTag.Location.X + this.lblMainClientTag.Width + 2, this.lblMainClientTag.Location.Y);
             this.lblMainProjectTag.Name = "lblMainProjectTag";
             if (ComptadorDetall != "")
@@ -1568,10 +1561,10 @@ namespace EvdaLio
              * LABEL CRON TAG
              */
             this.lblMainCronTag.AutoSize = true;
-            this.lblMainCronTag.Font = new Font("Segoe UI", (float)tamanyFontDefecte * (int)Math.Round(this.AutoScaleFactor.Width), (FontStyle.Regular), GraphicsUnit.Point);
+            this.lblMainCronTag.Font = new Font("Segoe UI", tamanyFontDefecte * (int)Math.Round(this.AutoScaleFactor.Width), (FontStyle.Regular), GraphicsUnit.Point);
             this.lblMainCronTag.ForeColor = System.Drawing.SystemColors.ControlText;
             this.lblMainCronTag.Location = new Point((this.btnMainCronTag.Location.X + this.btnMainCronTag.Width + 5) * (int)Math.Round(this.AutoScaleFactor.Width),
-                (int)26 * (int)Math.Round(this.AutoScaleFactor.Height));
+                26 * (int)Math.Round(this.AutoScaleFactor.Height));
             this.lblMainCronTag.Name = "lblMainCronTag";
             this.lblMainCronTag.Size = new System.Drawing.Size(57, 15);
             // TempsTotal must be a TimeSpan string. Only hours and minutes are shown, so

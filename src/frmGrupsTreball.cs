@@ -171,7 +171,7 @@ namespace EvdaLio
             pnlGrupCreat.Visible = true;
             // The proposed name is the user's name, an underscore and the first 8 characters of a
             // new GUID, which makes repeated default names unlikely to clash.
-            txtGrupsNomGrup.Text = usu.Nom + "_"+(Guid.NewGuid()).ToString().Substring(0,8);
+            txtGrupsNomGrup.Text = usu.Nom + "_"+Guid.NewGuid().ToString().Substring(0,8);
         }
         private void btnGrupsCrearPersonal_Click(object sender, EventArgs e)
         {
@@ -250,14 +250,13 @@ namespace EvdaLio
 
         private async void CrearGrupPersonal(string NomGrup = "")
         {
-            int grupId = 0;
             Models.Grups nouGrup = new Models.Grups();
             // An empty name falls back to the user's name.
             nouGrup.Nom = NomGrup == "" ? usu.Nom : NomGrup;
             nouGrup.Descripcio = usu.Nom;
             nouGrup.TipusGrup = (int)GrupsEnum.GrupPersonal;
             nouGrup.UsuariId = (int)usu.Codi;
-            grupId = await dbGrup.CrearGrup(nouGrup);
+            int grupId = await dbGrup.CrearGrup(nouGrup);
             nouGrup.Codi = grupId;
 
             // A returned id of 0 means the group was not created. The user's group is left

@@ -208,8 +208,6 @@ namespace EvdaLio
                     }
                     else
                     {
-                        int grupId = 0;
-
                         Grups grupUsuari = new Grups();
                         grupUsuari.Nom = usuariInfo.Nom;
                         grupUsuari.Descripcio = usuariInfo.Nom;
@@ -219,7 +217,7 @@ namespace EvdaLio
 
                         // The new id links the user both remotely and in the local store so the
                         // stored session matches the server.
-                        grupId = await dbGrup.CrearGrup(grupUsuari);
+                        int grupId = await dbGrup.CrearGrup(grupUsuari);
 
                         Grups grupPerActualitzar = new Grups();
                         grupPerActualitzar.Codi = grupId;

@@ -73,7 +73,6 @@ namespace EvdaLio
         private async void CrearPDF()
         {
             usu = dbLocal.GetUsuariLocal();
-            List<Registres> registres = new List<Registres>();
             DateTime diaInici = dtpDataInici.Value;
             DateTime diaFinal = dtpDataFinal.Value;
 
@@ -81,7 +80,7 @@ namespace EvdaLio
             string dataInici = diaInici.ToString("yyyy-MM-dd");
             string dataFinal = diaFinal.ToString("yyyy-MM-dd");
 
-            registres = dbRegistresLocal.GetRegistresLlistat((int)usu.Codi, usu.GrupId, dataInici, dataFinal);
+            List<Registres> registres = dbRegistresLocal.GetRegistresLlistat((int)usu.Codi, usu.GrupId, dataInici, dataFinal);
 
             string rutaFitxer = txtFiltreRuta.Text;
             // An empty path is reported separately from a path that does not exist.
@@ -233,7 +232,7 @@ namespace EvdaLio
                     }
                     if (config.GetConfigOpcio("Camp_Prioritari").Valor == "Projecte" && reg.NomProjecte != null)
                     {
-                        // The project id is prefixed before the comparison at 207, so grouping and
+                        // The project id is prefixed before the comparison below, so grouping and
                         // headers use the prefixed name.
                         reg.NomProjecte = reg.ProjecteId + " " + reg.NomProjecte;
                     }

@@ -21,8 +21,7 @@ namespace EvdaLio.DbSet
             string API_URL = $"/api/v1/home/CrearLogsObj";
 
             CheckDatabase ch = new CheckDatabase();
-            Models.Usuari usuari =  new Models.Usuari();
-            usuari = ch.GetUsuariLocal();
+            Models.Usuari usuari = ch.GetUsuariLocal();
 
             Log l = new Log();
                 l.accio= accio;

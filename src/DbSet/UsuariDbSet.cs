@@ -47,10 +47,8 @@ namespace EvdaLio.DbSet
                     token = checkDb.CheckToken();
                 // GetAuth returns "" on a failed request; deserializing "" gives null, so callers
                 // must check for null.
-                dynamic result = await apiCall.GetAuth(endpoint, parametres, token);
-                Usuari Usu = Newtonsoft.Json.JsonConvert.DeserializeObject<Usuari>(result);
-                
-                return Usu;
+                string result = await apiCall.GetAuth(endpoint, parametres, token);
+                return Newtonsoft.Json.JsonConvert.DeserializeObject<Usuari>(result);
             }
             catch (Exception ex)
             {
@@ -79,8 +77,7 @@ namespace EvdaLio.DbSet
 
             // If the PUT failed, jsonResult is "" and this yields 0, so 0 should be treated as no
             // result.
-            int resultat = Newtonsoft.Json.JsonConvert.DeserializeObject<int?>(jsonResult) ?? 0;
-            return resultat;
+            return Newtonsoft.Json.JsonConvert.DeserializeObject<int?>(jsonResult) ?? 0;
         }
     }
 }

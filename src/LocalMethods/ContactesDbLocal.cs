@@ -339,8 +339,6 @@ namespace EvdaLio.LocalMethods
         /// </summary>
         private long SelectUltimId(int OrigenDades)
         {
-            long codiContacte = 0;
-
             Contacte contacte = new Contacte();
             using (SQLiteConnection conn = new SQLiteConnection(Properties.Settings.Default.SQLite_Conn))
             {
@@ -364,8 +362,7 @@ namespace EvdaLio.LocalMethods
                 }
             }
 
-            codiContacte = contacte.Codi;
-            return codiContacte;
+            return contacte.Codi;
         }
         /// <summary>
         /// Every row inserted here gets OrigenDades 1. SelectUltimId(1) relies on this to find the
@@ -457,8 +454,7 @@ namespace EvdaLio.LocalMethods
                             CodiContacteModif = await GenerarCodiNou(idInsertat);
 
                             //Inserim client
-                            var idClient0 = Guid.NewGuid();
-                            idClient = idClient0.ToString();
+                            idClient = Guid.NewGuid().ToString();
 
                             await InserirObjecteContacte(sh, Nom, EmpresaId, Alias, CodiContacteModif, idClient);
                         }

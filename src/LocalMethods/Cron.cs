@@ -143,7 +143,6 @@ namespace EvdaLio.LocalMethods
 
                 if (dt != null && dt.Rows.Count > 0)
                 {
-                    int empresa = int.Parse(dt.Rows[0].ItemArray[0].ToString());
                     result = (from row in dt.AsEnumerable()
                               select new Registres
                               {

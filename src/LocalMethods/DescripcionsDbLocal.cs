@@ -17,24 +17,19 @@ namespace EvdaLio.LocalMethods
         // GET ELS DATOS LOCALES DE LAS DESCRIPCIO
         public async Task<List<RegDescripcions>> GetDescripcionsLocal(long GrupId, string OrigenDades = "", string Actiu = "-1")
         {
-            List<RegDescripcions> des = new List<RegDescripcions>();
-            des = fGetDescripcions(GrupId, OrigenDades, Actiu);
-            return des;
+            return fGetDescripcions(GrupId, OrigenDades, Actiu);
         }
 
         // OBTE EL DATATABLE PER MOSTRAR EN EL FORM DESCRIPCIONLOCALTABLE
         public DataTable GetDescripcionsDataTable(int GrupId, string Nom = "")
         {
-            DataTable dt = null;
-            dt = fGetDescripcionsDatatable(GrupId, Nom);
-            return dt;
+            return fGetDescripcionsDatatable(GrupId, Nom);
         }
 
         // INSERTAR DESCRIPCIO LOCAL TANT PER EL FORM CON LA TASCA
         public async Task<string> InserirDescripcioLocal(long GrupId, string Descripcio, string DescripcioId = "")
         {
-            string resultat = await fInserirDescripcio(GrupId, Descripcio, DescripcioId);
-            return resultat;
+            return await fInserirDescripcio(GrupId, Descripcio, DescripcioId);
         }
 
         /// <summary>
@@ -212,8 +207,7 @@ namespace EvdaLio.LocalMethods
         // ELIMINAR DESCRIPCIO DE LA TAULA LOCAL
         public async Task<string> DeleteDescripcio(string descripcioId)
         {
-            string result = await fDeleteDescripcio(descripcioId);
-            return result;
+            return await fDeleteDescripcio(descripcioId);
         }
 
         /// <summary>

@@ -159,7 +159,7 @@ namespace EvdaLio.LocalMethods
                             // A null stored start fails inside ValidarDates on the cast, so an end
                             // cannot be set on an entry that has no start.
                             ValidarDates(r.DataInici, Data);
-                            DateTime datainici = (DateTime)r.DataInici.Value;
+                            DateTime datainici = r.DataInici.Value;
                             temps = Data.Subtract(datainici);
 
                             // This clips the span the same way as the start branch. For example, a
@@ -734,8 +734,6 @@ namespace EvdaLio.LocalMethods
         /// </summary>
         private long SelectUltimId(int OrigenDades)
         {
-            long Id = 0;
-
             Projecte projecte = new Projecte();
 
             using (SQLiteConnection conn = new SQLiteConnection(Settings.Default.SQLite_Conn))
@@ -760,8 +758,7 @@ namespace EvdaLio.LocalMethods
                 }
             }
 
-            Id = projecte.Codi;
-            return Id;
+            return projecte.Codi;
         }
         /// <summary>
         /// Throws when the start comes after the end. Equal dates pass. Returns false whenever it

@@ -311,7 +311,7 @@ namespace EvdaLio.PreLogin
                 {
                     conn.Open();
                     SQLiteHelper sh = new SQLiteHelper(command);
-                    var res = sh.Execute("DELETE FROM cfgTokens");
+                    sh.Execute("DELETE FROM cfgTokens");
 
                     conn.Close();
                 }
@@ -329,7 +329,7 @@ namespace EvdaLio.PreLogin
                 {
                     conn.Open();
                     SQLiteHelper sh = new SQLiteHelper(command);
-                    var res = sh.Execute("DELETE FROM cfgConfig");
+                    sh.Execute("DELETE FROM cfgConfig");
 
                     conn.Close();
                 }
@@ -354,9 +354,9 @@ namespace EvdaLio.PreLogin
                     SQLiteHelper sh = new SQLiteHelper(command);
                     if (Properties.Settings.Default.Estat == "PROD")
                     {
-                        var res1 = sh.Execute("DELETE FROM mesContactes WHERE OrigenDades = 0");
-                        var res2 = sh.Execute("DELETE FROM prjProjectes WHERE OrigenDades = 0");
-                        var res3 = sh.Execute("DELETE FROM prjDescripcions");
+                        sh.Execute("DELETE FROM mesContactes WHERE OrigenDades = 0");
+                        sh.Execute("DELETE FROM prjProjectes WHERE OrigenDades = 0");
+                        sh.Execute("DELETE FROM prjDescripcions");
                     }
                     else
                     {
@@ -388,7 +388,7 @@ namespace EvdaLio.PreLogin
                 {
                     conn.Open();
                     SQLiteHelper sh = new SQLiteHelper(command);
-                    var res = sh.Execute("UPDATE cfgTokens SET Data = @dataSync", new Dictionary<string, object> { ["@dataSync"] = dataSync });
+                    sh.Execute("UPDATE cfgTokens SET Data = @dataSync", new Dictionary<string, object> { ["@dataSync"] = dataSync });
 
                     conn.Close();
                 }
@@ -409,7 +409,7 @@ namespace EvdaLio.PreLogin
                 {
                     conn.Open();
                     SQLiteHelper sh = new SQLiteHelper(command);
-                    var res = sh.Execute("UPDATE cfgTokens SET IdiomaId = @idioma", new Dictionary<string, object> { ["@idioma"] = idioma });
+                    sh.Execute("UPDATE cfgTokens SET IdiomaId = @idioma", new Dictionary<string, object> { ["@idioma"] = idioma });
 
                     conn.Close();
                 }
