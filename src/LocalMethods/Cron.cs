@@ -185,18 +185,18 @@ namespace EvdaLio.LocalMethods
                     // agrupacioId selects the grouping: 1 groups by day and contact, 2 by day and
                     // project, 3 shows single entries, and 4 groups by day only and always hides
                     // inactive rows. Any other value groups by day, contact and project.
-                    switch ((agrupacioId - 1))
+                    switch (agrupacioId)
                     {
-                        case 0:
+                        case 1:
                             groupIf = "date(reg.DataInici), reg.ContacteId";
                             break;
-                        case 1:
+                        case 2:
                             groupIf = "date(reg.DataInici), reg.ProjecteId";
                             break;
-                        case 2:
+                        case 3:
                             groupIf = "reg.Codi";
                             break;
-                        case 3:
+                        case 4:
                             groupIf = "date(reg.DataInici)";
                             actiu = 0;
                             break;
@@ -256,19 +256,19 @@ namespace EvdaLio.LocalMethods
                 // format produced by strftime in the select.
                 string whereCommand = "reg.ContacteId = '" + Esc(ContacteId) + "' AND reg.ProjecteId = '" + Esc(ProjecteId) + "' AND DataDia = '" + Esc(DataDia) + "'";
                 string orderCommand = "reg.DataInici DESC ";
-                switch ((agrupacioId - 1))
+                switch (agrupacioId)
                 {
-                    case 0:
+                    case 1:
                         whereCommand = "reg.ContacteId = '" + Esc(ContacteId) + "'  AND DataDia = '" + Esc(DataDia) + "'";
                         break;
-                    case 1:
+                    case 2:
                         whereCommand = "reg.ProjecteId = '" + Esc(ProjecteId) + "' AND DataDia = '" + Esc(DataDia) + "'";
                         break;
-                    case 2:
+                    case 3:
                         // Single entries: the row's own entry.
                         whereCommand = "reg.Codi = " + Codi;
                         break;
-                    case 3:
+                    case 4:
                         whereCommand = " DataDia = '" + Esc(DataDia) + "'";
                         if (actiu == 9999)
                         {
