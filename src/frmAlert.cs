@@ -74,7 +74,8 @@ namespace EvdaLio
 
             Show();
             await Task.Delay(tempsAlerta);
-            Close();
+            // Dispose, not Close: under Mono a Close is ignored while a modal dialog disables the form.
+            Dispose();
         }
 
         private bool PosicioOcupada(int y)

@@ -123,8 +123,17 @@ namespace EvdaLio.Tests
             frmAlert alerta = new frmAlert();
             Task mostrada = alerta.setAlert(frmAlert.tipusNoti.Success, "Desat", 300);
             Assert.True(alerta.Visible);
-            Assert.True(Entorn.Esperar(() => mostrada.IsCompleted));
-            Assert.True(alerta.IsDisposed);
+            // A dialog opened at once, as the listing's folder dialog is, outlasts the alert.
+            using Form dialeg = new Form();
+            bool tancadaAmbDialeg = false;
+            dialeg.Shown += (s, e) =>
+            {
+                tancadaAmbDialeg = Entorn.Esperar(() => alerta.IsDisposed, 3000);
+                dialeg.Close();
+            };
+            dialeg.ShowDialog();
+            Assert.True(tancadaAmbDialeg, "L'alerta segueix oberta amb el diàleg");
+            Assert.True(mostrada.IsCompleted);
         });
 
         [Fact]
