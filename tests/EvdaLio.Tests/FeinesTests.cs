@@ -313,6 +313,7 @@ namespace EvdaLio.Tests
             // is later: a new start just after the end's clock time, then an end just before the
             // start's.
             DateTimePicker inici = Control<DateTimePicker>(detall, "dtpDetallDataInici"), final = Control<DateTimePicker>(detall, "dtpDetallDataFinal");
+            Assert.Contains(registre.DataInici.Value.ToString("HH:mm:ss"), inici.Text);
             inici.Value = final.Value.AddDays(-2).AddMinutes(1);
             Clicar(detall, "dtpDetallDataInici_Leave");
             Assert.True(Entorn.Esperar(() => new RegistresDbLocal().GetRegistreById((int)registre.Codi).DiesTotal == 1));
