@@ -447,6 +447,9 @@ namespace EvdaLio
             TancarFormMain("frmDetall");
 
             System.Threading.Thread.Sleep(500);
+            // Under Mono, disposing a main window shown as a dialog posts a quit, which would end
+            // the groups dialog at once; it is taken here.
+            Application.DoEvents();
             frmGrupsTreball next = new frmGrupsTreball(usuari.NomIdioma);
             next.ShowDialog();
 
@@ -729,6 +732,10 @@ namespace EvdaLio
                 {
                     if (nomFormulari == "frmEvdaLio" || nomFormulari == "frmDetall")
                     {
+                        // The forms it owns, these settings too, end with it, as Windows does and
+                        // Mono doesn't.
+                        foreach (Form propi in f.OwnedForms)
+                            propi.Dispose();
                         f.Dispose();
                     }
                 }

@@ -217,9 +217,11 @@ namespace EvdaLio.Tests
             config = Obert<frmConfig>();
             Assert.True(Entorn.Esperar(() => Control<TextBox>(config, "txtConfigNomGrup").Text == "Taller", 20000));
 
-            // Changing group opens the groups window; the chosen group reopens the main window.
+            // Changing group opens the groups window; the chosen group reopens the main window,
+            // whose "..." opens new settings.
             int segon = await new DbSet.GrupsDbSet().CrearGrup(new Grups { Nom = "Segon", Descripcio = "Segon", TipusGrup = 1, Actiu = true, UsuariId = (int)usuari.Codi });
             bool triat = false, principalNova = false;
+            frmConfig configNova = null;
             FinsQueFet(() =>
             {
                 Button segonGrup = Application.OpenForms.OfType<frmGrupsTreball>().FirstOrDefault(f => f.Visible)?.Controls.Find("panelSeleccioGrup", true).Single().Controls.OfType<Button>().FirstOrDefault(b => b.Text.StartsWith("Segon"));
@@ -232,12 +234,17 @@ namespace EvdaLio.Tests
                 if (nova != null)
                 {
                     principalNova = true;
+                    Control<Button>(nova, "btnConfig").PerformClick();
+                    configNova = Application.OpenForms.OfType<frmConfig>().FirstOrDefault(f => f.Visible);
                     nova.DialogResult = DialogResult.Cancel;
                 }
                 return principalNova;
             });
             Clicar(config, "btnConfigCanviGrup_Click");
             Assert.True(principalNova);
+            // The old settings ended with the old main window, so these are new ones.
+            Assert.NotNull(configNova);
+            Assert.NotSame(config, configNova);
             Assert.Equal(segon, new CheckDatabase().GetUsuariLocal().GrupId);
         });
 
