@@ -131,7 +131,9 @@ namespace EvdaLio.Tests
                 }
                 finally
                 {
-                    // What the test set going ends on the windows it ran on, not on the next test's.
+                    // What the test set going ends on the windows it ran on, not on the next test's,
+                    // the work that waits for a notice to close too.
+                    Esperar(() => !Application.OpenForms.OfType<frmAlert>().Any(), 5000);
                     Esperar(() => false, 500);
                     // The windows' own timers outlive them (the no-task reminder would open a
                     // dialog in a later test), so every window seen is stopped too.
